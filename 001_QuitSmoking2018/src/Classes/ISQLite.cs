@@ -1,0 +1,11 @@
+using SQLite;
+
+namespace QuitSmoking2018.Classes
+{
+    public interface ISQLite
+    {
+        SQLiteAsyncConnection GetAsyncConnection();
+        SQLiteConnection GetConnection();
+    }
+
+}
