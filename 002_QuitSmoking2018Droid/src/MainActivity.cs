@@ -10,7 +10,6 @@ using Android.OS;
 using Android.Views;
 using Plugin.CurrentActivity;
 using QuitSmoking2018.Pages;
-using QuitSmoking2018.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
@@ -110,11 +109,11 @@ namespace QuitSmoking2018.Droid
             CreateNotificationChannel();
 
             // Initialize the Mobile Ads Library
-            MobileAds.Initialize(this, Classes.PublicAdsIds.MobileAds);
+            MobileAds.Initialize(this, QuitSmoking2018.Classes.PublicAdsIds.MobileAds);
 
             // Initialize the Interstitial Ad
             mInterstitialAd = new InterstitialAd(this);
-            mInterstitialAd.AdUnitId = Classes.PublicAdsIds.mInterstitialAd;
+            mInterstitialAd.AdUnitId = QuitSmoking2018.Classes.PublicAdsIds.mInterstitialAd;
             AdRequest.Builder requestbuilder = new AdRequest.Builder();
             mInterstitialAd.LoadAd(requestbuilder.Build());
 
@@ -136,7 +135,7 @@ namespace QuitSmoking2018.Droid
         {
             // Initialize the Interstitial Ad
             mInterstitialAd = new InterstitialAd(global::Xamarin.Forms.Forms.Context);
-            mInterstitialAd.AdUnitId = Classes.PublicAdsIds.mInterstitialAd;
+            mInterstitialAd.AdUnitId = QuitSmoking2018.Classes.PublicAdsIds.mInterstitialAd;
             AdRequest.Builder requestbuilder = new AdRequest.Builder();
             mInterstitialAd.LoadAd(requestbuilder.Build());
         }

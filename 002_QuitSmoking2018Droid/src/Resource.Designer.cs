@@ -1059,6 +1059,20 @@ namespace QuitSmoking2018.Droid {
 			private String() {
 			}
 		}
+		
+		public class Style {
+			
+			public const int MainTheme = 2131361792;
+			
+			public const int splashscreen = 2131361793;
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
 	}
 }
 #pragma warning restore 1591

@@ -2,7 +2,6 @@ using QuitSmoking2018.Models;
 using QuitSmoking2018.Resources.Lang.En;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
 using Xamarin.Forms;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using QuitSmoking2018.Abstract;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QuitSmoking2018.Classes;
-using QuitSmoking2018.Extensions;
 using QuitSmoking2018.Models;
 
 namespace QuitSmoking2018.Pages

@@ -115,23 +115,23 @@ namespace QuitSmoking2018.Pages
         private void BuildText()
         {
 
-            lblAlarmBoxVibration.Text = Resources.Lang.En.SystemStrings.AlarmOptions_AlarmBoxVibration;
-            txtNotificationVibration.Text = Resources.Lang.En.SystemStrings.AlarmOptions_NotificationVibration;
-            txtNotificationSound.Text = Resources.Lang.En.SystemStrings.AlarmOptions_NotificationSound;
-            btnHeaderCancel.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_BtnCancel;
-            btnHeaderSave.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_BtnSave;
-            BtnResetApp.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetApplication;
-            BtnShareThisApp.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_SHAREThisApp;
-            BtnRateThisApp.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_RAteThis;
-            txtOptions.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_Options;
-            txtAlarm.Text = Resources.Lang.En.SystemStrings.OptionsPagexaml_Alarm;
-            txtNoAlarm.Text = Resources.Lang.En.SystemStrings.AlarmOptions_NoAlarm;
-            txtAlarmNotification.Text = Resources.Lang.En.SystemStrings.AlarmOptions_AlarmNotification;
-            txtAlarmBox.Text = Resources.Lang.En.SystemStrings.AlarmOptions_AlarmBox;
-            txtSound1.Text = Resources.Lang.En.SystemStrings.AlarmOptions_Sound1;
-            txtSound2.Text = Resources.Lang.En.SystemStrings.AlarmOptions_Sound2;
-            txtSound3.Text = Resources.Lang.En.SystemStrings.AlarmOptions_Sound3;
-            txtNoTone.Text = Resources.Lang.En.SystemStrings.AlarmOptions_NoSound;
+            lblAlarmBoxVibration.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_AlarmBoxVibration;
+            txtNotificationVibration.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_NotificationVibration;
+            txtNotificationSound.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_NotificationSound;
+            btnHeaderCancel.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_BtnCancel;
+            btnHeaderSave.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_BtnSave;
+            BtnResetApp.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetApplication;
+            BtnShareThisApp.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_SHAREThisApp;
+            BtnRateThisApp.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_RAteThis;
+            txtOptions.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_Options;
+            txtAlarm.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_Alarm;
+            txtNoAlarm.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_NoAlarm;
+            txtAlarmNotification.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_AlarmNotification;
+            txtAlarmBox.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_AlarmBox;
+            txtSound1.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_Sound1;
+            txtSound2.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_Sound2;
+            txtSound3.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_Sound3;
+            txtNoTone.Text = QuitSmoking2018.Resources.Lang.En.SystemStrings.AlarmOptions_NoSound;
 
             PublicMethodsAccess.BuildLayoutAndTextAligmentDirection(new List<object> { txtOptions, txtAlarm, txtNoAlarm, txtAlarmNotification, txtAlarmBox, txtSound1, txtSound2, txtSound3, txtNoTone, alarmbox3, alarmbox2, box3, box2, box1, alarmboxNotificationOptions, toggledIsNotificationTypeVibration, txtNotificationVibration, txtNotificationSound, toggledIsNotificationTypeSound, alarmbox5, lblAlarmBoxVibration, toggledIsAlarmBoxVibration });
 
@@ -363,10 +363,10 @@ namespace QuitSmoking2018.Pages
 
         private async void OnResetClicked(object sender, EventArgs e)
         {
-            bool IsReset = await DisplayAlert(PublicDataAccess.IsRightToLeft ? Resources.Lang.En.SystemStrings.OptionsPagexaml_Reset : Resources.Lang.En.SystemStrings.OptionsPagexaml_Reset,
-                PublicDataAccess.IsRightToLeft ? Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetConfirm : Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetConfirm,
-                PublicDataAccess.IsRightToLeft ? Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetYes : Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetYes,
-                PublicDataAccess.IsRightToLeft ? Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetNo : Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetNo);
+            bool IsReset = await DisplayAlert(PublicDataAccess.IsRightToLeft ? QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_Reset : QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_Reset,
+                PublicDataAccess.IsRightToLeft ? QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetConfirm : QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetConfirm,
+                PublicDataAccess.IsRightToLeft ? QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetYes : QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetYes,
+                PublicDataAccess.IsRightToLeft ? QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetNo : QuitSmoking2018.Resources.Lang.En.SystemStrings.OptionsPagexaml_ResetNo);
 
             try
             {

@@ -6,6 +6,14 @@ namespace QuitSmoking2018.Pages
 {
     public partial class ViewDayDetails : ContentPage
     {
+        Label currentDay;
+        Label currentDayDate;
+        Label totalCigs;
+        Label totalSmokedCig;
+        ActivityIndicator indicatorLoading;
+        ListView ItemsListView;
+        AdControlBanner adDetails;
+
         void InitializeComponent()
         {
             var textAlignmentConverter = new TextAlignmentConverter();
@@ -123,7 +131,7 @@ namespace QuitSmoking2018.Pages
             ItemsListView.SetBinding(ListView.RefreshCommandProperty, new Binding("LoadItemsCommand"));
             ItemsListView.IsPullToRefreshEnabled = true;
             ItemsListView.SetBinding(ListView.IsRefreshingProperty, new Binding("IsBusy", BindingMode.OneWay));
-            ItemsListView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            ItemsListView.ItemTemplate = CreateDayItemTemplate();
             listLayout.Children.Add(ItemsListView);
             mainLayout.Children.Add(listLayout);
 

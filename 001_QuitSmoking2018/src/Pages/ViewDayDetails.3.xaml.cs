@@ -1,30 +1,9 @@
-using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using QuitSmoking.X.Models;
-using QuitSmoking2018.HelperClasses;
-using QuitSmoking2018.Mobile;
-using QuitSmoking2018.Pages;
 
 namespace QuitSmoking2018.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ViewDayDetails : ContentPage
     {
-		ObjDay objectReceivedFromPreviousPage = new ObjDay();
-
-        public ViewDayDetails()
-		{
-			InitializeComponent();
-		}
-
-
-
-		protected override void OnAppearing()
-		{
-			base.OnAppearing();
-		}
-
 		#region Item template
 
 		DataTemplate CreateDayItemTemplate()
@@ -128,34 +107,6 @@ namespace QuitSmoking2018.Pages
 		}
 
 		#endregion
-
-		void switcher_toggled(object sender, EventArgs e)
-		{
-            RulesEntity tmpItem = new RulesEntity();
-
-            var obj = (Switch)sender;
-            var ok = (ObjCigaretteGroup)obj.BindingContext;
-
-            tmpItem = RulesResources.GetElementById(objectReceivedFromPreviousPage.RuleNumber);
-            tmpItem.DayTypeStatus = RulesResources.UpdateDayTypeStatusValue(tmpItem);
-
-			if(ok == objectReceivedFromPreviousPage.Cigarette0List)
-				tmpItem.DayType = RulesResources.UpdateDayType(objectReceivedFromPreviousPage.Cigarette0List.IsChecked, objectReceivedFromPreviousPage.Cigarette1List.IsChecked,
-				objectReceivedFromPreviousPage.Cigarette3List.IsChecked, objectReceivedFromPreviousPage.Cigarette4List.IsChecked);
-			if (ok == objectReceivedFromPreviousPage.Cigarette1List)
-				tmpItem.DayType = RulesResources.UpdateDayType(objectReceivedFromPreviousPage.Cigarette1List.IsChecked, objectReceivedFromPreviousPage.Cigarette0List.IsChecked,
-				  objectReceivedFromPreviousPage.Cigarette3List.IsChecked, objectReceivedFromPreviousPage.Cigarette4List.IsChecked);
-			if (ok == objectReceivedFromPreviousPage.Cigarette3List)
-				tmpItem.DayType = RulesResources.UpdateDayType(objectReceivedFromPreviousPage.Cigarette3List.IsChecked, objectReceivedFromPreviousPage.Cigarette1List.IsChecked,
-				                                               objectReceivedFromPreviousPage.Cigarette0List.IsChecked,
-				objectReceivedFromPreviousPage.Cigarette4List.IsChecked);
-			if (ok == objectReceivedFromPreviousPage.Cigarette4List)
-				tmpItem.DayType = RulesResources.UpdateDayType(objectReceivedFromPreviousPage.Cigarette4List.IsChecked, objectReceivedFromPreviousPage.Cigarette1List.IsChecked,
-				                                               objectReceivedFromPreviousPage.Cigarette3List.IsChecked,
-				objectReceivedFromPreviousPage.Cigarette0List.IsChecked);
-            
-            RulesResources.UpdateList(tmpItem);
-        }
 
 	}
 }

@@ -72,11 +72,11 @@ namespace QuitSmoking2018.Pages
             {
                 if (!PublicDataAccess.IsRightToLeft)
                 {
-                    totalSmokedCig.Text = string.Format(Resources.Lang.En.SystemStrings.ViewDayDetails_TotalSmoked, viewModel.Items.Where(x => x.IsChecked).Count() + viewModel.Items.Where(x => x.IsCheckedCigaretteTwo).Count());
+                    totalSmokedCig.Text = string.Format(QuitSmoking2018.Resources.Lang.En.SystemStrings.ViewDayDetails_TotalSmoked, viewModel.Items.Where(x => x.IsChecked).Count() + viewModel.Items.Where(x => x.IsCheckedCigaretteTwo).Count());
                 }
                 else
                 {
-                    totalSmokedCig.Text = string.Format(Resources.Lang.En.SystemStrings.ViewDayDetails_TotalSmoked, viewModel.Items.Where(x => x.IsChecked).Count() + viewModel.Items.Where(x => x.IsCheckedCigaretteTwo).Count());
+                    totalSmokedCig.Text = string.Format(QuitSmoking2018.Resources.Lang.En.SystemStrings.ViewDayDetails_TotalSmoked, viewModel.Items.Where(x => x.IsChecked).Count() + viewModel.Items.Where(x => x.IsCheckedCigaretteTwo).Count());
                 }
             }
         }
@@ -169,11 +169,11 @@ namespace QuitSmoking2018.Pages
         #region Private
         void BuildText(string DayNumber, string TotalCigarettes, string Description, string totalSmoked)
         {
-            currentDay.Text = string.Format(Resources.Lang.En.SystemStrings.ViewDayDetails_Day, DayNumber);
+            currentDay.Text = string.Format(QuitSmoking2018.Resources.Lang.En.SystemStrings.ViewDayDetails_Day, DayNumber);
             currentDayDate.Text = Description;
-            totalCigs.Text = string.Format(Resources.Lang.En.SystemStrings.ViewDayDetails_TotalCigg, TotalCigarettes);
-            totalSmokedCig.Text = string.Format(Resources.Lang.En.SystemStrings.ViewDayDetails_TotalSmoked, totalSmoked);
-            Title = Resources.Lang.En.SystemStrings.ViewDayDetails_Title;
+            totalCigs.Text = string.Format(QuitSmoking2018.Resources.Lang.En.SystemStrings.ViewDayDetails_TotalCigg, TotalCigarettes);
+            totalSmokedCig.Text = string.Format(QuitSmoking2018.Resources.Lang.En.SystemStrings.ViewDayDetails_TotalSmoked, totalSmoked);
+            Title = QuitSmoking2018.Resources.Lang.En.SystemStrings.ViewDayDetails_Title;
 
             PublicMethodsAccess.BuildLayoutAndTextAligmentDirection(new List<Object>() { currentDay, currentDayDate, totalCigs, totalSmokedCig });
         }
