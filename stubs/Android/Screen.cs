@@ -82,7 +82,7 @@ namespace Android
             targets = new List<Target>();
             lines.Add("== " + (string.IsNullOrEmpty(page.Title) ? page.GetType().Name : page.Title) + " ==");
             var toolbar = page.ToolbarItems.Where(t => !string.IsNullOrEmpty(t.Text))
-                .Select(t => Number(new Target { Element = t, Text = t.Text, Act = _ => { if (t.IsEnabled) ((IMenuItemController)t).Activate(); } }) + t.Text + (t.IsEnabled ? "" : " (disabled)"));
+                .Select(t => Number(new Target { Element = t, Text = t.Text, Act = _ => { if (t.IsEnabled) ((IMenuItemController)t).Activate(); } }) + t.Text + (t.IsEnabled ? "" : " (disabled)")).ToList();
             if (toolbar.Any())
                 lines.Add("toolbar: " + string.Join("  ", toolbar));
             Walk(page, null, lines);

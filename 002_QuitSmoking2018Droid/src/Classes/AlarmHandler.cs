@@ -3,6 +3,8 @@ using QuitSmoking2018.Droid.Classes;
 using QuitSmoking2018.Models;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuitSmoking2018.Droid.Classes.AlarmHandler))]
+
 namespace QuitSmoking2018.Droid.Classes
 {
     /// <summary>

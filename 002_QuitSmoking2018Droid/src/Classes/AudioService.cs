@@ -5,6 +5,8 @@ using Android.Media;
 using Java.Lang;
 using QuitSmoking2018.Classes;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuitSmoking2018.Droid.Classes.AudioService))]
+
 namespace QuitSmoking2018.Droid.Classes
 {
     public class AudioService : IAudio

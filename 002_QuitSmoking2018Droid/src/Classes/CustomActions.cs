@@ -9,6 +9,8 @@ using QuitSmoking2018.Data;
 using QuitSmoking2018.Resources.Lang;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuitSmoking2018.Droid.Classes.CustomActions))]
+
 namespace QuitSmoking2018.Droid.Classes
 {
     public class CustomActions : ICustomActions

@@ -3,6 +3,8 @@ using System.IO;
 using QuitSmoking2018.Droid.Classes;
 using QuitSmoking2018.Classes;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuitSmoking2018.Droid.Classes.FileHelper))]
+
 namespace QuitSmoking2018.Droid.Classes
 {
     public class FileHelper : IFileHelper

@@ -2,6 +2,8 @@ using System;
 using QuitSmoking2018.Classes;
 using QuitSmoking2018.Droid;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuitSmoking2018.Droid.Classes.ShowInterstitialAds))]
+
 namespace QuitSmoking2018.Droid.Classes
 {
     /// <summary>

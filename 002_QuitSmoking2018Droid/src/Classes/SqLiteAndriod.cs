@@ -4,6 +4,8 @@ using SQLite;
 using System;
 using System.IO;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuitSmoking2018.Droid.Classes.SqLiteAndriod))]
+
 namespace QuitSmoking2018.Droid.Classes
 {
     public class SqLiteAndriod : ISQLite
