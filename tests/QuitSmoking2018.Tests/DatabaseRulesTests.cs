@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using QuitSmoking2018.Data;
+using QuitSmoking2018.Models;
+using Xunit;
+
+namespace QuitSmoking2018.Tests
+{
+    public class DatabaseRulesTests
+    {
+        static Database WithHours(params (int Day, bool One, bool Two)[] hours)
+        {
+            var database = new Database(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db3"));
+            var rows = new List<ProgramHour>();
+            foreach (var hour in hours)
+                rows.Add(new ProgramHour { ProgramDayId = hour.Day, IsChecked = hour.One, IsCheckedCigaretteTwo = hour.Two });
+            database.InsertProgramHours(rows).Wait();
+            return database;
+        }
+
+        [Fact]
+        public void TheTotalOfAllDaysCountsBothSwitchesButADaysTotalOnlyTheFirst()
+        {
+            var database = WithHours((1, true, true), (1, true, false), (1, false, true), (2, true, true));
+
+            Assert.Equal(6, database.GetTotalSmoked().Result);
+            Assert.Equal(2, database.GetTotalSmoked(1).Result);
+            Assert.Equal(1, database.GetTotalSmoked(2).Result);
+        }
+
+        [Fact]
+        public void UpdatingADaysHoursPersistsTheirSwitches()
+        {
+            var database = WithHours((1, false, false), (1, false, false), (2, false, false));
+            var day = database.GetProgramHourList(1).Result;
+            day[0].IsChecked = true;
+            day[1].IsCheckedCigaretteTwo = true;
+
+            database.UpdateProgramHour(day).Wait();
+
+            var saved = database.GetProgramHourList(1).Result;
+            Assert.True(saved[0].IsChecked);
+            Assert.True(saved[1].IsCheckedCigaretteTwo);
+            Assert.Equal(2, database.GetTotalSmoked().Result);
+        }
+    }
+}
