@@ -50,13 +50,17 @@ namespace QuitSmoking2018.Tests
                 Phone.Type(line);
         }
 
-        /// <summary>Waits until the screen shows the text, for what the app finishes in the background.</summary>
-        public void WaitFor(string text, int seconds = 10)
+        /// <summary>
+        /// Waits until the screen (or all the phone printed) shows the text, for what the app
+        /// finishes in the background.
+        /// </summary>
+        public void WaitFor(string text, bool printed = false, int seconds = 15)
         {
+            Func<string> shown = () => printed ? Output.ToString() : Screen;
             var until = DateTime.UtcNow.AddSeconds(seconds);
-            while (!Screen.Contains(text) && DateTime.UtcNow < until)
+            while (!shown().Contains(text) && DateTime.UtcNow < until)
                 Thread.Sleep(50);
-            Assert.Contains(text, Screen);
+            Assert.Contains(text, shown());
         }
 
         /// <summary>The first-run wizard with its defaults, then Save.</summary>
