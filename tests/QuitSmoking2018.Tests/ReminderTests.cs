@@ -46,6 +46,14 @@ namespace QuitSmoking2018.Tests
             return hour;
         }
 
+        /// <summary>AlarmManager keeps whole milliseconds of the reminder's time.</summary>
+        static void AssertArmed(TestPhone phone, params DateTime[] reminders)
+        {
+            Assert.Equal(reminders.Length, phone.Phone.Alarms.Count);
+            foreach (var reminder in reminders)
+                Assert.Contains(phone.Phone.Alarms, armed => Math.Abs((armed - reminder).TotalMilliseconds) < 1);
+        }
+
         /// <summary>The alarm fires now, as AlarmManager delivers a reminder that is due.</summary>
         static void Fire(TestPhone phone, ProgramHour hour)
         {
@@ -66,7 +74,7 @@ namespace QuitSmoking2018.Tests
                 phone.WaitFor("(notification: " + SystemStrings.Alarm_CigaretteNotification + " - " + SystemStrings.Alarm_CigaretteTimeNow + ", with sound)", true);
                 phone.WaitFor("(vibrate 800 ms)", true);
                 Assert.True(Hours(database)[0].IsFinished);
-                Assert.Equal(new[] { hours[1].ReminderDate }, phone.Phone.Alarms);
+                AssertArmed(phone, hours[1].ReminderDate);
                 Assert.Equal(1, Program(database).CurrentDayNumber);
             }
         }
@@ -102,8 +110,8 @@ namespace QuitSmoking2018.Tests
                 Move(database, hours[0], -60);
                 phone.Restart();
 
-                Assert.StartsWith("(alarm set for " + hours[1].ReminderDate.ToString("yyyy-MM-dd HH:mm:ss") + ")", phone.Output.ToString());
-                Assert.Equal(new[] { hours[1].ReminderDate }, phone.Phone.Alarms);
+                AssertArmed(phone, hours[1].ReminderDate);
+                Assert.StartsWith("(alarm set for " + phone.Phone.Alarms[0].ToString("yyyy-MM-dd HH:mm:ss") + ")", phone.Output.ToString());
             }
         }
 
@@ -133,11 +141,11 @@ namespace QuitSmoking2018.Tests
 
                 Fire(phone, hours[1]);
                 Assert.False(Hours(database)[1].IsFinished);
-                Assert.Contains(hours[1].ReminderDate, phone.Phone.Alarms);
+                AssertArmed(phone, hours[0].ReminderDate, hours[1].ReminderDate);
 
                 Fire(phone, Move(database, hours[0], -600));
                 Assert.True(Hours(database)[0].IsFinished);
-                Assert.Contains(hours[1].ReminderDate, phone.Phone.Alarms);
+                AssertArmed(phone, hours[1].ReminderDate);
                 Assert.DoesNotContain("(notification", phone.Output.ToString());
 
                 var program = Program(database);
