@@ -20,9 +20,9 @@ namespace QuitSmoking2018
 
             // A saved program replaces this one; Id -1 means none is saved yet.
             PublicDataAccess.mainProgram = new MainProgram { Id = -1 };
-            Database.ResetPublicData().Wait();
+            Task.Run(() => Database.ResetPublicData()).Wait();
 
-            var languages = Database.GetLanguageModelList().Result;
+            var languages = Task.Run(() => Database.GetLanguageModelList()).Result;
             var code = languages != null && languages.Count() > 0 ? languages[0].Code : null;
             PublicDataAccess.IsRightToLeft = code != null && (code.ToLower().Contains("ar-sa") || code.ToLower().Contains("ar-jo"));
             SystemStrings.Culture = code != null ? new CultureInfo(code) : null;

@@ -61,7 +61,7 @@ namespace QuitSmoking2018.Tests
                 using (var phone = new TestPhone())
                 {
                     phone.SaveProgram();
-                    phone.WaitFor("Day : 30");
+                    phone.WaitForMainPage();
                     Assert.Contains("Schedule: " + SystemStrings.MainPage_Normal, phone.Screen);
                     Assert.Contains(SystemStrings.MainPage_AlarmType + SystemStrings.MainPage_NoAlarm, phone.Screen);
                     Assert.Contains(string.Format(SystemStrings.MainPage_TotalSmokedCigg, 0), phone.Screen);
@@ -70,7 +70,9 @@ namespace QuitSmoking2018.Tests
                     var first = new Database(phone.DatabasePath).GetProgramHourList().Result.OrderBy(h => h.AlarmOrder).First();
                     Assert.Equal(new[] { first.ReminderDate }, phone.Phone.Alarms);
 
-                    phone.Type("Options", "back", "Day : 3");
+                    phone.Type("Options", "back");
+                    phone.WaitForMainPage();
+                    phone.Type("Day : 3");
                     Assert.StartsWith("== Day Details ==", phone.Screen);
                     Assert.Contains(string.Format(SystemStrings.ViewDayDetails_Day, 3), phone.Screen);
                     Assert.Single(Regex.Matches(phone.Output.ToString(), "interstitial ad"));
@@ -84,7 +86,7 @@ namespace QuitSmoking2018.Tests
             using (var phone = new TestPhone())
             {
                 phone.Type("English", "numberOfCigPerDay 11", "Next", "Next", "Next", "toggledAlarmTimeNumCiggTwo", "Save");
-                phone.WaitFor("Day : 30");
+                phone.WaitForMainPage();
                 phone.Type("Day : 1");
                 phone.WaitFor("1,2");
                 var row = phone.Screen.Split('\n').First(l => l.Contains("1,2"));
@@ -115,11 +117,12 @@ namespace QuitSmoking2018.Tests
                 Assert.Matches(SystemStrings.AlarmOptions_AlarmNotification + @"  \[\d+\] \(on\)", phone.Screen);
 
                 phone.Type("toggledAlarmBox", "Cancel");
-                phone.WaitFor("Schedule:");
+                phone.WaitForMainPage();
                 Assert.Equal(1, new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType);
 
                 phone.Type("Options", "toggledAlarmBox", "back");
-                phone.WaitFor(SystemStrings.MainPage_BoxAlarm);
+                phone.WaitForMainPage();
+                Assert.Contains(SystemStrings.MainPage_BoxAlarm, phone.Screen);
                 Assert.Equal(2, new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType);
 
                 phone.Type("Options", "BtnShareThisApp", "BtnRateThisApp");
@@ -138,7 +141,7 @@ namespace QuitSmoking2018.Tests
                 Assert.Contains(SystemStrings.OptionsPagexaml_ResetConfirm, phone.Screen);
 
                 phone.Type(SystemStrings.OptionsPagexaml_ResetNo);
-                phone.WaitFor("Day : 30");
+                phone.WaitForMainPage();
 
                 phone.Type("Options", "BtnResetApp", SystemStrings.OptionsPagexaml_ResetYes);
                 phone.WaitFor("== Languages ==");
@@ -160,7 +163,7 @@ namespace QuitSmoking2018.Tests
                 {
                     phone.SaveProgram();
                     phone.Type(SystemStrings.DisableAdsPage_DisableAds, "btnPayss");
-                    phone.WaitFor("Schedule:");
+                    phone.WaitForMainPage();
                     Assert.False(new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].IsDonate);
                     Assert.Contains(SystemStrings.DisableAdsPage_DisableAds, phone.Screen);
 
@@ -180,7 +183,7 @@ namespace QuitSmoking2018.Tests
                 WithNetwork(true, new PaidBilling(), () =>
                 {
                     phone.Type(SystemStrings.DisableAdsPage_DisableAds, "btnPayss");
-                    phone.WaitFor("Schedule:");
+                    phone.WaitForMainPage();
                     Assert.True(PublicDataAccess.DisableAds);
                     Assert.True(new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].IsDonate);
                     Assert.DoesNotContain("ad banner", phone.Screen);

@@ -15,7 +15,7 @@ namespace QuitSmoking2018.Tests
                 phone.SaveProgram();
                 phone.Restart();
 
-                phone.WaitFor("Day : 30");
+                phone.WaitForMainPage();
                 Assert.StartsWith("== MainPage ==", phone.Screen);
                 Assert.Contains("Schedule: 6 To 8", phone.Screen);
             }

@@ -4,6 +4,7 @@ using System.Threading;
 using Android;
 using QuitSmoking2018.Classes;
 using QuitSmoking2018.Droid;
+using QuitSmoking2018.Resources.Lang.En;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -69,7 +70,13 @@ namespace QuitSmoking2018.Tests
             Type("English", "Next", "Next", "Next");
             Type(alarmOptions);
             Type("Save");
-            WaitFor("Schedule:");
+            WaitForMainPage();
+        }
+
+        /// <summary>Waits until the main page has loaded its days and enabled its toolbar.</summary>
+        public void WaitForMainPage()
+        {
+            WaitFor("] " + SystemStrings.MainPage_Options + Environment.NewLine);
         }
 
         public void Dispose()
