@@ -199,7 +199,7 @@ namespace Android
 
         /// <summary>
         /// An intent for the app's own activity reaches the running one; any other is what the
-        /// phone would open in another app.
+        /// phone would open in another app, which pauses the app until the user is back at once.
         /// </summary>
         internal void StartActivity(Intent intent)
         {
@@ -218,7 +218,7 @@ namespace Android
             }
             else
             {
-                Print("(open: " + intent + ")");
+                Post(() => screen.Cover(() => Print("(open: " + intent + ")")));
             }
         }
 

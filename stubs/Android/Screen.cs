@@ -54,6 +54,17 @@ namespace Android
             shown?.SendDisappearing();
         }
 
+        /// <summary>
+        /// Another app's activity covers the app: the shown page disappears while it is open and
+        /// appears again when the user comes back.
+        /// </summary>
+        public void Cover(Action open)
+        {
+            shown?.SendDisappearing();
+            open();
+            shown?.SendAppearing();
+        }
+
         static Page ShownPage(Page page)
         {
             while (page is IPageContainer<Page> container && container.CurrentPage != null)

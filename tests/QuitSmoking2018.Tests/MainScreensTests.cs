@@ -128,6 +128,12 @@ namespace QuitSmoking2018.Tests
                 phone.Type("Options", "BtnShareThisApp", "BtnRateThisApp");
                 Assert.Contains("(open: share chooser \"Share via\": android.intent.action.SEND text/plain", phone.Output.ToString());
                 Assert.Contains("(open: android.intent.action.VIEW " + PublicAdsIds.ApplicationURL + ")", phone.Output.ToString());
+
+                // Back from the other app, a change is still saved.
+                phone.Type("toggledAlarmNotification", "Save");
+                phone.WaitForMainPage();
+                Assert.Contains(SystemStrings.MainPage_AlarmType + SystemStrings.MainPage_NotificationAlarm, phone.Screen);
+                Assert.Equal(1, new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType);
             }
         }
 
