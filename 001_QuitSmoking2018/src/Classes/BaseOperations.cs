@@ -69,7 +69,7 @@ namespace QuitSmoking2018.Classes {
 
                 // The try wraps the using block, so the lock is already released when the catch
                 // runs and the retry acquires it afresh.
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // A null entity is skipped but still reports 1; the result is always 1, not
                     // the inserted row count.
                     if (entity != null)
@@ -94,7 +94,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Total updated tables and rows</returns>
         public async Task<int> InsertAllAsync<T>(List<T> entityList) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // The transaction makes the list land as a whole. After a failure nothing
                     // stays inserted, so a retry inserts the full list again.
                     Connection.RunInTransaction(() => {
@@ -119,7 +119,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Returns whether create tables successfully finished.</returns>
         public async Task CreateTablesAsync() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // CreateTable leaves an existing table and its rows in place, so re-running
                     // this on each start or on retry does not lose data.
                     Connection.CreateTable<MainProgram>();
@@ -144,7 +144,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Rows list of the table</returns>
         public async Task<List<T>> Table<T>() where T : new() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Table<T>() is a deferred query; ToList must stay inside the using so the
                     // read runs while the lock is held.
                     return Connection.Table<T>().ToList();
@@ -165,7 +165,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>entities list (rows) of days from Program Day table.</returns>
         public async Task<List<ProgramDay>> GetProgramDays() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // The ordering is translated to SQL, so rows come back ascending by DayNumber
                     // from the database itself.
                     return Connection.Table<ProgramDay>().OrderBy(x => x.DayNumber).ToList();
@@ -186,7 +186,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns></returns>
         public async Task<List<ProgramHour>> GetProgramHourList(int dayId) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Still deferred here; the filter and order run in SQL only when ToList
                     // executes below, inside the lock.
                     var result = Connection.Table<ProgramHour>().Where(i => i.ProgramDayId == dayId).OrderBy(x => x.NumberWithinDay);
@@ -208,7 +208,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns></returns>
         public async Task<CreateTableResult> CreateTableAsync<T>() where T : new() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Reports whether the table was newly created or an existing one was migrated.
                     return Connection.CreateTable<T>();
                 }
@@ -230,7 +230,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Table rows as list of T type</returns>
         public async Task<List<T>> QueryAsync<T>(string sql, params Object[] args) where T : new() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // args are bound in order to the ? placeholders in sql rather than spliced
                     // into the text.
                     return Connection.Query<T>(sql, args);
@@ -251,7 +251,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>returns program Hour as json object ( row in  Program Hour table)</returns>
         public async Task<ProgramHour> GetProgramHourByAlarmOrder(int alarmOrder) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Null when no hour has this AlarmOrder; with several matches the row picked
                     // depends on the order SQLite returns.
                     return Connection.Table<ProgramHour>().Where(i => i.AlarmOrder == alarmOrder).FirstOrDefault();
@@ -273,7 +273,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>returns program Hour as json object ( row in  Program Hour table)</returns>
         public async Task<ProgramHour> GetProgramHourByUniqueAlarmId(string uniqueAlarmId) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Null when no hour has this key.
                     return Connection.Table<ProgramHour>().Where(i => i.UniqueAlarmId == uniqueAlarmId).FirstOrDefault();
                 }
@@ -292,7 +292,7 @@ namespace QuitSmoking2018.Classes {
         /// </summary>
         public async Task<ProgramHour> GetFirstProgramHour() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     return Connection.Table<ProgramHour>().FirstOrDefault();
                 }
             } catch (SQLiteException sqliteException) {
@@ -312,7 +312,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Returns entity as T type</returns>
         public async Task<T> GetAsync<T>(object pk) where T : new() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Get throws when no row has this key; that is not a SQLiteException, so it
                     // escapes without retry or logging.
                     return Connection.Get<T>(pk);
@@ -333,7 +333,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Total Smoked</returns>
         public async Task<int> GetTotalSmoked(int dayId) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Counts only IsChecked for the day; IsCheckedCigaretteTwo is not added here,
                     // unlike the parameterless overload.
                     return Connection.Table<ProgramHour>().Where(i => (i.ProgramDayId == dayId) && (i.IsChecked == true)).Count();
@@ -353,7 +353,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Total Smoked</returns>
         public async Task<int> GetTotalSmoked() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Adds two counts across all days, so an hour with both flags set counts
                     // twice. For example, 5 hours with IsChecked and 3 with IsCheckedCigaretteTwo
                     // give 8. Both counts run under one hold of the lock.
@@ -374,7 +374,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Affected row number.</returns>
         public async Task<int> UpdateAsync(object item) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Returns the rows updated, 0 when no row has the item's primary key.
                     return Connection.Update(item);
                 }
@@ -393,7 +393,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Affected row number.</returns>
         public async Task<int> DeleteAsync(object item) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // Returns the rows deleted, 0 when no row has the item's primary key.
                     return Connection.Delete(item);
                 }
@@ -412,7 +412,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>Affected row number 0.</returns>
         public async Task<int> UpdateAllAsync(System.Collections.IEnumerable items) {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     // The transaction applies the whole batch or none of it.
                     Connection.RunInTransaction(() => {
                         Connection.UpdateAll(items);
@@ -435,7 +435,7 @@ namespace QuitSmoking2018.Classes {
         /// <returns>1 </returns>
         public async Task<int> DropTableAsync<T>() where T : new() {
             try {
-                using (await AsyncLock.LockAsync()) {
+                using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
                     return Connection.DropTable<T>();
                 }
             } catch (SQLiteException sqliteException) {

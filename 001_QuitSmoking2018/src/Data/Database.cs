@@ -20,12 +20,10 @@ namespace QuitSmoking2018.Data
             try
             {
                 database = new BaseOperations(dbPath);
-                // Blocking on the main thread is safe only off its SynchronizationContext: a
-                // contended lock would post the await back to the blocked thread.
-                _ = Task.Run(() => database.CreateTableAsync<MainProgram>()).Result;
-                _ = Task.Run(() => database.CreateTableAsync<ProgramDay>()).Result;
-                _ = Task.Run(() => database.CreateTableAsync<ProgramHour>()).Result;
-                _ = Task.Run(() => database.CreateTableAsync<LanguageModel>()).Result;
+                _ = database.CreateTableAsync<MainProgram>().Result;
+                _ = database.CreateTableAsync<ProgramDay>().Result;
+                _ = database.CreateTableAsync<ProgramHour>().Result;
+                _ = database.CreateTableAsync<LanguageModel>().Result;
             }
             catch (SQLiteException ex)
             {
