@@ -267,8 +267,8 @@ namespace Android
                 }
                 alarm.Timer.Dispose();
                 alarms.Remove(key);
+                Post(() => Deliver(intent));
             }
-            Post(() => Deliver(intent));
         }
 
         internal void CancelAlarm(Intent intent)

@@ -68,12 +68,13 @@ namespace QuitSmoking2018.Tests
                     Assert.Contains(SystemStrings.DisableAdsPage_DisableAds, phone.Screen);
 
                     var first = new Database(phone.DatabasePath).GetProgramHourList().Result.OrderBy(h => h.AlarmOrder).First();
+                    phone.WaitFor("(alarm set for " + first.ReminderDate.ToString("yyyy-MM-dd HH:mm:ss") + ")", true);
                     Assert.Equal(new[] { first.ReminderDate }, phone.Phone.Alarms);
 
                     phone.Type("Options", "back");
                     phone.WaitForMainPage();
                     phone.Type("Day : 3");
-                    Assert.StartsWith("== Day Details ==", phone.Screen);
+                    phone.WaitFor("== Day Details ==");
                     Assert.Contains(string.Format(SystemStrings.ViewDayDetails_Day, 3), phone.Screen);
                     Assert.Single(Regex.Matches(phone.Output.ToString(), "interstitial ad"));
                 }
@@ -112,6 +113,7 @@ namespace QuitSmoking2018.Tests
         {
             using (var phone = new TestPhone())
             {
+                Func<int, bool> saved = type => TestPhone.WaitUntil(() => new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType == type);
                 phone.SaveProgram("toggledAlarmNotification");
                 phone.Type("Options");
                 Assert.Matches(SystemStrings.AlarmOptions_AlarmNotification + @"  \[\d+\] \(on\)", phone.Screen);
@@ -123,7 +125,7 @@ namespace QuitSmoking2018.Tests
                 phone.Type("Options", "toggledAlarmBox", "back");
                 phone.WaitForMainPage();
                 Assert.Contains(SystemStrings.MainPage_BoxAlarm, phone.Screen);
-                Assert.Equal(2, new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType);
+                Assert.True(saved(2));
 
                 phone.Type("Options", "BtnShareThisApp", "BtnRateThisApp");
                 Assert.Contains("(open: share chooser \"Share via\": android.intent.action.SEND text/plain", phone.Output.ToString());
@@ -133,7 +135,7 @@ namespace QuitSmoking2018.Tests
                 phone.Type("toggledAlarmNotification", "Save");
                 phone.WaitForMainPage();
                 Assert.Contains(SystemStrings.MainPage_AlarmType + SystemStrings.MainPage_NotificationAlarm, phone.Screen);
-                Assert.Equal(1, new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType);
+                Assert.True(saved(1));
             }
         }
 

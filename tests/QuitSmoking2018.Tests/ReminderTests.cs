@@ -58,6 +58,8 @@ namespace QuitSmoking2018.Tests
         static void Fire(TestPhone phone, ProgramHour hour)
         {
             new Alarm().SetAlarm(Android.App.Application.Context, DateTime.Now, hour.UniqueAlarmId);
+            // Delivered once no longer pending; the tests' other reminders are far ahead.
+            TestPhone.WaitUntil(() => phone.Phone.Alarms.All(armed => armed > DateTime.Now.AddMinutes(1)));
             phone.Type("wait 1");
         }
 

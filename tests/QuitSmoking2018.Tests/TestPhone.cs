@@ -58,10 +58,20 @@ namespace QuitSmoking2018.Tests
         public void WaitFor(string text, bool printed = false, int seconds = 15)
         {
             Func<string> shown = () => printed ? Output.ToString() : Screen;
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            while (!shown().Contains(text) && DateTime.UtcNow < until)
-                Thread.Sleep(50);
+            WaitUntil(() => shown().Contains(text), seconds);
             Assert.Contains(text, shown());
+        }
+
+        /// <summary>
+        /// Waits until done holds, for what the app finishes in the background; returns whether
+        /// it does.
+        /// </summary>
+        public static bool WaitUntil(Func<bool> done, int seconds = 15)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (!done() && DateTime.UtcNow < until)
+                Thread.Sleep(50);
+            return done();
         }
 
         /// <summary>The first-run wizard with its defaults, then Save.</summary>
