@@ -25,6 +25,7 @@ namespace QuitSmoking2018
             var languages = Task.Run(() => Database.GetLanguageModelList()).Result;
             var code = languages != null && languages.Count() > 0 ? languages[0].Code : null;
             PublicDataAccess.IsRightToLeft = code != null && (code.ToLower().Contains("ar-sa") || code.ToLower().Contains("ar-jo"));
+            PublicAdsIds.IsArabic = PublicDataAccess.IsRightToLeft;
             SystemStrings.Culture = code != null ? new CultureInfo(code) : null;
 
             PublicDataAccess.DisableAds = PublicDataAccess.mainProgram.IsDonate;

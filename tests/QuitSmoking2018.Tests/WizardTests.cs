@@ -23,11 +23,13 @@ namespace QuitSmoking2018.Tests
                 Assert.StartsWith("== HowManyCigarettesDoYouSmoke ==", phone.Screen);
                 Assert.True(PublicDataAccess.IsRightToLeft);
                 Assert.Equal("ar-JO", SystemStrings.Culture.Name);
+                Assert.Contains("(ad banner ADMOB_UNIT_ID_HOW_MANY_CIGARETTES_ANDROID_ARABIC)", phone.Screen);
 
                 phone.Type("back", "English");
                 var languages = new Database(phone.DatabasePath).GetLanguageModelList().Result;
                 Assert.Equal("en-us", Assert.Single(languages).Code);
                 Assert.False(PublicDataAccess.IsRightToLeft);
+                Assert.Contains("(ad banner ADMOB_UNIT_ID_HOW_MANY_CIGARETTES_ANDROID)", phone.Screen);
             }
         }
 

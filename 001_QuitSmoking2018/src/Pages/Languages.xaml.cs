@@ -99,6 +99,7 @@ namespace QuitSmoking2018.Pages
                 {
                     PublicDataAccess.IsRightToLeft = false;
                 }
+                PublicAdsIds.IsArabic = PublicDataAccess.IsRightToLeft;
 
                 if (PublicDataAccess.IsRightToLeft)
                 {
