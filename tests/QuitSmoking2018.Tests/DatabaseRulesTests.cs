@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using QuitSmoking2018.Data;
 using QuitSmoking2018.Models;
 using Xunit;
@@ -20,13 +21,25 @@ namespace QuitSmoking2018.Tests
         }
 
         [Fact]
-        public void TheTotalOfAllDaysCountsBothSwitchesButADaysTotalOnlyTheFirst()
+        public void TheTotalOfAllDaysAndOfADayCountBothSwitches()
         {
             var database = WithHours((1, true, true), (1, true, false), (1, false, true), (2, true, true));
 
             Assert.Equal(6, database.GetTotalSmoked().Result);
-            Assert.Equal(2, database.GetTotalSmoked(1).Result);
-            Assert.Equal(1, database.GetTotalSmoked(2).Result);
+            Assert.Equal(4, database.GetTotalSmoked(1).Result);
+            Assert.Equal(2, database.GetTotalSmoked(2).Result);
+        }
+
+        [Fact]
+        public void InsertingADayThatIsStoredFailsInsteadOfRetryingForever()
+        {
+            var database = WithHours();
+            var day = new ProgramDay { DayNumber = 1 };
+            database.InsertProgramDay(day).Wait();
+
+            Assert.Equal(0, database.InsertProgramDay(day).Result);
+            Assert.Equal(0, database.InsertProgramDays(new List<ProgramDay> { new ProgramDay { DayNumber = 2 }, day }).Result);
+            Assert.Equal(new[] { 1 }, database.GetProgramDays().Result.Select(d => d.DayNumber));
         }
 
         [Fact]

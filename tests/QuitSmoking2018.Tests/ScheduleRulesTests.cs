@@ -144,5 +144,26 @@ namespace QuitSmoking2018.Tests
             Assert.Equal(SystemStrings.MainPage_Schedule + " " + SystemStrings.MainPage_Custom + " (" + SystemStrings.Main_Day + " 0 " + SystemStrings.MainPage_of + " 3)", schedule);
             Assert.Equal(SystemStrings.MainPage_AlarmType + SystemStrings.MainPage_NoAlarm, alarm);
         }
+
+        [Theory]
+        [InlineData(true, false)]
+        [InlineData(false, false)]
+        [InlineData(false, true)]
+        public void AProgramStartedInThePastShowsTheDayItHasReached(bool today, bool custom)
+        {
+            // Two days ago, or for a custom start a year ago, which is past the program's 10 days.
+            var start = custom ? DateTime.Today.AddYears(-1) : DateTime.Today.AddDays(-2);
+            PublicDataAccess.IsRightToLeft = false;
+            PublicDataAccess.mainProgram = Program(today, custom);
+            PublicDataAccess.mainProgram.ProgramTypeCustomDays = 10;
+            PublicDataAccess.mainProgram.ProgramStartAt = start;
+            PublicDataAccess.mainProgram.CustomStartFromYear = start.Year;
+            PublicDataAccess.mainProgram.CustomStartFromMonth = start.Month;
+            PublicDataAccess.mainProgram.CustomStartFromDay = start.Day;
+
+            PublicMethodsAccess.MainPageStarter(out var schedule, out _);
+
+            Assert.Equal(SystemStrings.MainPage_Schedule + " " + SystemStrings.MainPage_Custom + " (" + SystemStrings.Main_Day + (custom ? " 10 " : " 3 ") + SystemStrings.MainPage_of + " 10)", schedule);
+        }
     }
 }

@@ -62,8 +62,10 @@ namespace QuitSmoking2018.Classes {
         public async Task<int> InsertAsync<T>(T entity) {
             // Every method below follows this pattern. The work runs while holding the static
             // lock, which all instances share whatever their connection. Busy and Constraint
-            // errors repeat the whole call with no delay or limit. Other SQLite errors are logged
-            // and rethrown. Non-SQLite exceptions pass through without logging.
+            // errors repeat the whole call with no delay or limit, except that the inserts and
+            // updates log and rethrow a Constraint error, which a retry would only repeat. Other
+            // SQLite errors are logged and rethrown. Non-SQLite exceptions pass through without
+            // logging.
             try {
 
 
@@ -77,7 +79,7 @@ namespace QuitSmoking2018.Classes {
                     return 1;
                 }
             } catch (SQLiteException sqliteException) {
-                if (sqliteException.Result == SQLite3.Result.Busy || sqliteException.Result == SQLite3.Result.Constraint) {
+                if (sqliteException.Result == SQLite3.Result.Busy) {
                     return await InsertAsync(entity);
                 } else {
                     await App.LogError(sqliteException);
@@ -104,7 +106,7 @@ namespace QuitSmoking2018.Classes {
                 // Returns 1 whatever the list length, including an empty list.
                 return 1;
             } catch (SQLiteException sqliteException) {
-                if (sqliteException.Result == SQLite3.Result.Busy || sqliteException.Result == SQLite3.Result.Constraint) {
+                if (sqliteException.Result == SQLite3.Result.Busy) {
                     return await InsertAllAsync(entityList);
                 } else {
                     await App.LogError(sqliteException);
@@ -334,9 +336,8 @@ namespace QuitSmoking2018.Classes {
         public async Task<int> GetTotalSmoked(int dayId) {
             try {
                 using (await AsyncLock.LockAsync().ConfigureAwait(false)) {
-                    // Counts only IsChecked for the day; IsCheckedCigaretteTwo is not added here,
-                    // unlike the parameterless overload.
-                    return Connection.Table<ProgramHour>().Where(i => (i.ProgramDayId == dayId) && (i.IsChecked == true)).Count();
+                    // Adds both switches for the day, as the parameterless overload does for all days.
+                    return (Connection.Table<ProgramHour>().Where(i => (i.ProgramDayId == dayId) && (i.IsChecked == true)).Count()) + (Connection.Table<ProgramHour>().Where(i => (i.ProgramDayId == dayId) && (i.IsCheckedCigaretteTwo == true)).Count());
                 }
             } catch (SQLiteException sqliteException) {
                 if (sqliteException.Result == SQLite3.Result.Busy || sqliteException.Result == SQLite3.Result.Constraint) {
@@ -379,7 +380,7 @@ namespace QuitSmoking2018.Classes {
                     return Connection.Update(item);
                 }
             } catch (SQLiteException sqliteException) {
-                if (sqliteException.Result == SQLite3.Result.Busy || sqliteException.Result == SQLite3.Result.Constraint) {
+                if (sqliteException.Result == SQLite3.Result.Busy) {
                     return await UpdateAsync(item);
                 } else {
                     await App.LogError(sqliteException);
@@ -421,7 +422,7 @@ namespace QuitSmoking2018.Classes {
                     return 0;
                 }
             } catch (SQLiteException sqliteException) {
-                if (sqliteException.Result == SQLite3.Result.Busy || sqliteException.Result == SQLite3.Result.Constraint) {
+                if (sqliteException.Result == SQLite3.Result.Busy) {
                     return await UpdateAllAsync(items);
                 } else {
                     await App.LogError(sqliteException);

@@ -78,9 +78,9 @@ namespace QuitSmoking2018.Classes
                 }
 
                 DateTime date = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                DateTime destDay = date.AddDays((TimeNumber) + (PublicDataAccess.mainProgram.IsStartFromToday ? -1 : 1));
+                DateTime destDay = new DateTime(PublicDataAccess.mainProgram.ProgramStartAt.Year, PublicDataAccess.mainProgram.ProgramStartAt.Month, PublicDataAccess.mainProgram.ProgramStartAt.Day).AddDays((TimeNumber) - 1);
 
-                double days = (destDay - new DateTime(PublicDataAccess.mainProgram.ProgramStartAt.Year, PublicDataAccess.mainProgram.ProgramStartAt.Month, PublicDataAccess.mainProgram.ProgramStartAt.Day)).TotalDays;
+                double days = (destDay - date).TotalDays;
 
 
                 double NumQuittingDays = TimeNumber - days;
@@ -105,7 +105,7 @@ namespace QuitSmoking2018.Classes
                     }
                     else
                     {
-                        NumQuittingDays = (DateTime.Now - new DateTime(DateTime.Now.Year, PublicDataAccess.mainProgram.CustomStartFromMonth, PublicDataAccess.mainProgram.CustomStartFromDay)).TotalDays;
+                        NumQuittingDays = (DateTime.Now - new DateTime(PublicDataAccess.mainProgram.CustomStartFromYear, PublicDataAccess.mainProgram.CustomStartFromMonth, PublicDataAccess.mainProgram.CustomStartFromDay)).TotalDays;
                         NumQuittingDays = Math.Round(NumQuittingDays);
                     }
                 }

@@ -254,7 +254,7 @@ namespace QuitSmoking2018.Pages
 						Xamarin.Forms.Application.Current.MainPage = new NavigationPage(new MainPage());
 					}
 
-				}, TaskScheduler.FromCurrentSynchronizationContext());
+				}, System.Threading.CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
 			}
 			catch (Exception ex)
 			{
@@ -341,6 +341,7 @@ namespace QuitSmoking2018.Pages
 				catch (Exception ex)
 				{
 					await App.LogError(ex);
+					throw;
 				}
 			}
 

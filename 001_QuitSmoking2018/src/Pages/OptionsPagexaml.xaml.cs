@@ -78,6 +78,8 @@ namespace QuitSmoking2018.Pages
 
                 }
 
+                IsFirstTime = false;
+
                 BuildText();
 
                 if (Device.RuntimePlatform == Device.iOS)
@@ -305,6 +307,8 @@ namespace QuitSmoking2018.Pages
             }
 
             IsShareOrRateClicked = false;
+            IsCancelClicked = false;
+            indicatorLoading.IsVisible = false;
 
             base.OnDisappearing();
         }

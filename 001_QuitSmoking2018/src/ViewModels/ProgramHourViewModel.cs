@@ -56,8 +56,9 @@ namespace QuitSmoking2018.ViewModels
 
                 IsBusy = false;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                await App.LogError(ex);
             }
             finally
             {
