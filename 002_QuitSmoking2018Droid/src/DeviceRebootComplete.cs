@@ -21,6 +21,8 @@ namespace QuitSmoking2018.Droid
         {
             if (intent.Action == global::Android.Content.Intent.ActionBootCompleted)
             {
+                // Keeps the broadcast alive over the await until the alarm is armed.
+                var pendingResult = GoAsync();
                 var fileHelperr = new FileHelper();
 
                 var databaser = new Data.Database(fileHelperr.GetLocalFilePath("QuitSQLite.db3"));
@@ -38,9 +40,11 @@ namespace QuitSmoking2018.Droid
                     if (i.ReminderDate > currentDate)
                     {
                         SetAlarm(context, i.ReminderDate, i.UniqueAlarmId);
-                        return;
+                        break;
                     }
                 }
+
+                pendingResult.Finish();
             }
         }
 

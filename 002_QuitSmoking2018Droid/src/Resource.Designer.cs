@@ -6,6 +6,18 @@ namespace QuitSmoking2018.Droid {
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
+		public class Drawable {
+			
+			public const int icon = 2130837600;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
+		
 		public class Id {
 			
 			public const int ALT = 2131624060;

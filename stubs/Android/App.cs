@@ -256,7 +256,7 @@ namespace Android.App
         public void Notify(int id, Notification notification)
         {
             var sound = notification.ChannelId != null ? GetNotificationChannel(notification.ChannelId)?.Sound : notification.Sound;
-            Phone.Current.Print("(notification: " + notification.Title + " - " + notification.Text + (sound != null ? ", with sound" : ", silent") + ")");
+            Phone.Current.Print("(notification " + id + ": " + notification.Title + " - " + notification.Text + (sound != null ? ", with sound" : ", silent") + ")");
         }
     }
 }

@@ -28,6 +28,22 @@ namespace Android.Content
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
         public abstract void OnReceive(Context context, Intent intent);
+
+        /// <summary>
+        /// The phone stand-in never kills the app's process, so a broadcast kept alive past
+        /// OnReceive needs nothing more than the result to finish it.
+        /// </summary>
+        public PendingResult GoAsync()
+        {
+            return new PendingResult();
+        }
+
+        public class PendingResult : Java.Lang.Object
+        {
+            public void Finish()
+            {
+            }
+        }
     }
 
     public enum IntentFilterPriority

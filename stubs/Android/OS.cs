@@ -59,6 +59,11 @@ namespace Android.OS
             {
                 Phone.Current.Print("(wake lock: the phone stays awake)");
             }
+
+            public void Release()
+            {
+                Phone.Current.Print("(wake lock released: the phone may sleep)");
+            }
         }
     }
 
@@ -126,6 +131,11 @@ namespace Android.Media
         public void Stop()
         {
             Phone.Current.Print("(sound: stop " + name + ")");
+        }
+
+        public void Release()
+        {
+            Phone.Current.Print("(sound: release " + name + ")");
         }
     }
 }

@@ -122,12 +122,16 @@ namespace QuitSmoking2018.Tests
                 phone.WaitForMainPage();
                 Assert.Equal(1, new Database(phone.DatabasePath).GetMainProgramsAsync().Result[0].NotificationType);
 
-                phone.Type("Options", "toggledAlarmBox", "back");
+                phone.Type("Options", "toggledAlarmBox", "alarmSound1", "back");
                 phone.WaitForMainPage();
                 Assert.Contains(SystemStrings.MainPage_BoxAlarm, phone.Screen);
                 Assert.True(saved(2));
 
-                phone.Type("Options", "BtnShareThisApp", "BtnRateThisApp");
+                // A new pick stops the clip still playing.
+                phone.Type("Options", "defaultToggledSound", "alarmSound2");
+                Assert.Matches(@"> alarmSound2\s+\(sound: release tone1\)\s+\(sound: play tone3\)", phone.Output.ToString());
+
+                phone.Type("BtnShareThisApp", "BtnRateThisApp");
                 Assert.Contains("(open: share chooser \"Share via\": android.intent.action.SEND text/plain", phone.Output.ToString());
                 Assert.Contains("(open: android.intent.action.VIEW " + PublicAdsIds.ApplicationURL + ")", phone.Output.ToString());
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Android.OS;
 using QuitSmoking2018.Data;
 using QuitSmoking2018.Droid.Classes;
 using QuitSmoking2018.Models;
@@ -63,21 +65,34 @@ namespace QuitSmoking2018.Tests
             phone.Type("wait 1");
         }
 
-        [Fact]
-        public void ADueReminderNotifiesFinishesItsHourAndArmsTheNext()
+        [Theory]
+        [InlineData(BuildVersionCodes.P)]
+        [InlineData((BuildVersionCodes)25)]
+        public void ADueReminderNotifiesOnceFinishesItsHourAndArmsTheNext(BuildVersionCodes sdk)
         {
-            using (var phone = new TestPhone())
+            Build.VERSION.SdkInt = sdk;
+            try
             {
-                var database = SaveProgramStartingNow(phone, "toggledAlarmNotification");
-                var hours = Hours(database);
-                Move(database, hours[0], 4);
-                phone.Restart();
+                using (var phone = new TestPhone())
+                {
+                    var database = SaveProgramStartingNow(phone, "toggledAlarmNotification");
+                    var hours = Hours(database);
+                    Move(database, hours[0], 4);
+                    phone.Restart();
 
-                phone.WaitFor("(notification: " + SystemStrings.Alarm_CigaretteNotification + " - " + SystemStrings.Alarm_CigaretteTimeNow + ", with sound)", true);
-                phone.WaitFor("(vibrate 800 ms)", true);
-                Assert.True(Hours(database)[0].IsFinished);
-                AssertArmed(phone, hours[1].ReminderDate);
-                Assert.Equal(1, Program(database).CurrentDayNumber);
+                    phone.WaitFor("(notification 1331: " + SystemStrings.Alarm_CigaretteNotification + " - " + SystemStrings.Alarm_CigaretteTimeNow + ", with sound)", true);
+                    phone.WaitFor("(vibrate 800 ms)", true);
+                    phone.WaitFor("(wake lock released", true);
+                    // Posts under one id are one notification on the phone.
+                    Assert.Single(Regex.Matches(phone.Output.ToString(), @"\(notification (\d+):").Select(m => m.Groups[1].Value).Distinct());
+                    Assert.True(Hours(database)[0].IsFinished);
+                    AssertArmed(phone, hours[1].ReminderDate);
+                    Assert.Equal(1, Program(database).CurrentDayNumber);
+                }
+            }
+            finally
+            {
+                Build.VERSION.SdkInt = BuildVersionCodes.P;
             }
         }
 

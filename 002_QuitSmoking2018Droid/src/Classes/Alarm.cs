@@ -22,14 +22,16 @@ namespace QuitSmoking2018.Droid.Classes
 
         /// <summary>
         /// async void: OnReceive returns to the system at the first await, and everything after it
-        /// runs as a continuation.
+        /// runs as a continuation. GoAsync keeps the broadcast alive until the finally below.
         /// </summary>
         public override async void OnReceive(Context context, Intent intent)
         {
+            var pendingResult = GoAsync();
             // Started here because the receiver can run with no activity open, and the catch below
             // reports through Crashes.
             Microsoft.AppCenter.AppCenter.Start("ios={Your App Secret};android={Your App Secret};uwp={Your App Secret}",
                 typeof(Microsoft.AppCenter.Analytics.Analytics), typeof(Microsoft.AppCenter.Crashes.Crashes));
+            PowerManager.WakeLock wl = null;
             try
             {
                 // A partial wake lock keeps the CPU running while the database work and
@@ -37,7 +39,7 @@ namespace QuitSmoking2018.Droid.Classes
                 PowerManager pm = (PowerManager)context.GetSystemService(Context.PowerService);
                 // ReSharper disable once UnusedVariable
                 // ReSharper disable once StringLiteralTypo
-                PowerManager.WakeLock wl = pm.NewWakeLock(WakeLockFlags.Partial, "");
+                wl = pm.NewWakeLock(WakeLockFlags.Partial, "");
                 wl.Acquire();
                 Database database = new Database(new FileHelper().GetLocalFilePath("QuitSQLite.db3"));
                 // Falls back to "en-US" when no language row is stored; otherwise the first row's
@@ -167,7 +169,7 @@ namespace QuitSmoking2018.Droid.Classes
                                             // ReSharper disable once StringLiteralTypo
                                             var viewResultsIntent = new Intent(context, typeof(MainActivity));
                                             notification =
-                                                new Notification(2130837600,
+                                                new Notification(Resource.Drawable.icon,
                                                     cigaretteNotificationText)
                                                 {
                                                     Flags = NotificationFlags.AutoCancel
@@ -189,7 +191,7 @@ namespace QuitSmoking2018.Droid.Classes
                                                 cigaretteNotificationText,
                                                 alarmCigaretteTimeNow,
                                                 PendingIntent.GetActivity(context, 0, viewResultsIntent, 0));
-                                            notificationManager.Notify(1, notification);
+                                            notificationManager.Notify(1331, notification);
                                         }
                                         else
                                         {
@@ -261,7 +263,7 @@ namespace QuitSmoking2018.Droid.Classes
                                                 .SetContentTitle(cigaretteNotificationText)
                                                 .SetContentText(alarmCigaretteTimeNow)
                                                 .SetAutoCancel(true)
-                                                .SetSmallIcon(2130837600)
+                                                .SetSmallIcon(Resource.Drawable.icon)
                                                 .SetContentIntent(PendingIntent.GetActivity(context, 0,
                                                     viewIntent,
                                                     0))
@@ -335,6 +337,11 @@ namespace QuitSmoking2018.Droid.Classes
                 // Every failure is reported and swallowed, so the broadcast never crashes the
                 // process.
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(e);
+            }
+            finally
+            {
+                wl?.Release();
+                pendingResult.Finish();
             }
         }
 
@@ -449,7 +456,7 @@ namespace QuitSmoking2018.Droid.Classes
 #pragma warning disable CS0618 // Type or member is obsolete
                 var notification =
                     new Notification(
-                        2130837600,
+                        Resource.Drawable.icon,
                         x)
                     {
                         Flags = NotificationFlags.AutoCancel,

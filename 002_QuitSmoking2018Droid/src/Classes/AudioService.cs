@@ -12,12 +12,13 @@ namespace QuitSmoking2018.Droid.Classes
     public class AudioService : IAudio
     {
         /// <summary>
-        /// One player per instance. Each Play call overwrites the field, so Stop affects only the
-        /// most recent one.
+        /// One player per instance. Each Play call releases the previous player before it makes the
+        /// next, so Stop affects only the most recent one.
         /// </summary>
         MediaPlayer _mediaPlayer;
         public async System.Threading.Tasks.Task<bool> PlayMp3File(string fileName)
         {
+            _mediaPlayer?.Release();
             _mediaPlayer = MediaPlayer.Create(Android.App.Application.Context, GetMp3Name(fileName));
             // Starts playback and returns true at once; the clip plays once.
             _mediaPlayer.Start();
@@ -26,6 +27,7 @@ namespace QuitSmoking2018.Droid.Classes
 
         public void PlayAlarm(string fileName)
         {
+            _mediaPlayer?.Release();
             _mediaPlayer = MediaPlayer.Create(Android.App.Application.Context, GetMp3Name(fileName));
             // Loops until Stop is called on this same instance.
             _mediaPlayer.Looping = true;
@@ -48,13 +50,13 @@ namespace QuitSmoking2018.Droid.Classes
             switch (fileName)
             {
                 case "1":
-                    return 2131165184;
+                    return Resource.Raw.tone1;
                 case "2":
-                    return 2131165185;
+                    return Resource.Raw.tone2;
                 case "3":
-                    return 2131165186;
+                    return Resource.Raw.tone3;
                 default:
-                    return 2131165184;
+                    return Resource.Raw.tone1;
             }
         }
     }
