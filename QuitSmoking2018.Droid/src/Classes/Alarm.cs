@@ -151,11 +151,11 @@ namespace QuitSmoking2018.Droid.Classes
                         if (currentProgramHour.ReminderDate >
                             DateTime.Now.NowGreg().AddMinutes(-5))
                         {
-                            // 1 posts a status-bar notification, 2 opens the reminder screen. Any
-                            // other value only advances the schedule.
+                            // Clock posts a status-bar notification, AlarmBox opens the reminder
+                            // screen. Any other value only advances the schedule.
                             switch (program.NotificationType)
                             {
-                                case 1:
+                                case (int)NotificationTypeEnum.Clock:
                                 {
                                     using (var notificationManager = NotificationManager.FromContext(context))
                                     {
@@ -164,7 +164,7 @@ namespace QuitSmoking2018.Droid.Classes
                                         // Below API 26 the deprecated constructor and
                                         // SetLatestEventInfo are used; notification channels exist
                                         // only from API 26.
-                                        if ((int)Build.VERSION.SdkInt < 26)
+                                        if (Build.VERSION.SdkInt < BuildVersionCodes.O)
                                         {
                                             // ReSharper disable once StringLiteralTypo
                                             var viewResultsIntent = new Intent(context, typeof(MainActivity));
@@ -288,7 +288,7 @@ namespace QuitSmoking2018.Droid.Classes
 
                                     break;
                                 }
-                                case 2:
+                                case (int)NotificationTypeEnum.AlarmBox:
                                 {
                                     if (program.IsNotificationTypeBoxVibration)
                                     {

@@ -44,7 +44,7 @@ namespace QuitSmoking2018.Droid.Classes
         public bool IsAndroidVersion_10_Or_Higher()
         {
             // API level 29 is Android 10.
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 29)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Q)
             {
                 return true;
             }

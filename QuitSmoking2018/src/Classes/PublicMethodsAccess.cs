@@ -26,19 +26,19 @@ namespace QuitSmoking2018.Classes
                 {
                     switch (PublicDataAccess.mainProgram.ProgramType)
                     {
-                        case 0:
+                        case (int)MainProgram.ProgramTypes.Days30:
                             TimeFormat = SystemStrings.MainPage_Normal;
                             TimeNumber = 30;
                             break;
-                        case 1:
+                        case (int)MainProgram.ProgramTypes.Days20:
                             TimeFormat = SystemStrings.MainPage_Hard;
                             TimeNumber = 20;
                             break;
-                        case 2:
+                        case (int)MainProgram.ProgramTypes.Days10:
                             TimeFormat = SystemStrings.MainPage_Extreme;
                             TimeNumber = 10;
                             break;
-                        case 3:
+                        case (int)MainProgram.ProgramTypes.Custom:
                             TimeFormat = SystemStrings.MainPage_Custom + " (" + SystemStrings.Main_Day + " {0} " + SystemStrings.MainPage_of + " " + PublicDataAccess.mainProgram.ProgramTypeCustomDays + ")";
                             TimeNumber = PublicDataAccess.mainProgram.ProgramTypeCustomDays;
                             break;
@@ -53,19 +53,19 @@ namespace QuitSmoking2018.Classes
                 {
                     switch (PublicDataAccess.mainProgram.ProgramType)
                     {
-                        case 0:
+                        case (int)MainProgram.ProgramTypes.Days30:
                             TimeFormat = "  " + SystemStrings.MainPage_Normal;
                             TimeNumber = 30;
                             break;
-                        case 1:
+                        case (int)MainProgram.ProgramTypes.Days20:
                             TimeFormat = "  " + SystemStrings.MainPage_Hard;
                             TimeNumber = 20;
                             break;
-                        case 2:
+                        case (int)MainProgram.ProgramTypes.Days10:
                             TimeFormat = "  " + SystemStrings.MainPage_Extreme;
                             TimeNumber = 10;
                             break;
-                        case 3:
+                        case (int)MainProgram.ProgramTypes.Custom:
                             TimeFormat = "  " + SystemStrings.MainPage_Custom + " (" + SystemStrings.Main_Day + " {0} " + SystemStrings.MainPage_of + " " + PublicDataAccess.mainProgram.ProgramTypeCustomDays + ")";
                             TimeNumber = PublicDataAccess.mainProgram.ProgramTypeCustomDays;
                             break;
@@ -130,13 +130,13 @@ namespace QuitSmoking2018.Classes
                 {
                     switch (PublicDataAccess.mainProgram.NotificationType)
                     {
-                        case 0:
+                        case (int)NotificationTypeEnum.NoAlarm:
                             Type = SystemStrings.MainPage_NoAlarm;
                             break;
-                        case 1:
+                        case (int)NotificationTypeEnum.Clock:
                             Type = SystemStrings.MainPage_NotificationAlarm;
                             break;
-                        case 2:
+                        case (int)NotificationTypeEnum.AlarmBox:
                             Type = SystemStrings.MainPage_BoxAlarm;
                             break;
                     }
@@ -145,13 +145,13 @@ namespace QuitSmoking2018.Classes
                 {
                     switch (PublicDataAccess.mainProgram.NotificationType)
                     {
-                        case 0:
+                        case (int)NotificationTypeEnum.NoAlarm:
                             Type = "  " + SystemStrings.MainPage_NoAlarm;
                             break;
-                        case 1:
+                        case (int)NotificationTypeEnum.Clock:
                             Type = "  " + SystemStrings.MainPage_NotificationAlarm;
                             break;
-                        case 2:
+                        case (int)NotificationTypeEnum.AlarmBox:
                             Type = "  " + SystemStrings.MainPage_BoxAlarm;
                             break;
                     }

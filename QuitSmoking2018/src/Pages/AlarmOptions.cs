@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Xml.Serialization;
 using QuitSmoking2018.Classes;
+using QuitSmoking2018.Models;
 using QuitSmoking2018.Resources.Lang.En;
 using Xamarin.Forms.Xaml;
 using System.Globalization;
@@ -199,13 +200,13 @@ namespace QuitSmoking2018.Pages
 				btnSave.IsEnabled = false;
 				if (toggledAlarmNotification.IsToggled)
 				{
-					PublicDataAccess.mainProgram.NotificationType = 1;
+					PublicDataAccess.mainProgram.NotificationType = (int)NotificationTypeEnum.Clock;
 					PublicDataAccess.mainProgram.IsNotificationTypeVibration = toggledIsNotificationTypeVibration.IsToggled;
 					PublicDataAccess.mainProgram.IsNotificationTypeSound = toggledIsNotificationTypeSound.IsToggled;
 				}
 				else if (toggledAlarmBox.IsToggled)
 				{
-					PublicDataAccess.mainProgram.NotificationType = 2;
+					PublicDataAccess.mainProgram.NotificationType = (int)NotificationTypeEnum.AlarmBox;
 					PublicDataAccess.mainProgram.IsNotificationTypeBoxVibration = toggledIsAlarmBoxVibration.IsToggled;
 					if (defaultToggledSound.IsToggled)
 					{
@@ -226,7 +227,7 @@ namespace QuitSmoking2018.Pages
 				}
 				else
 				{
-					PublicDataAccess.mainProgram.NotificationType = 0;
+					PublicDataAccess.mainProgram.NotificationType = (int)NotificationTypeEnum.NoAlarm;
 				}
 
 				PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette = toggledAlarmTimeNumCiggOne.IsToggled;

@@ -19,7 +19,7 @@ namespace QuitSmoking2018.Pages
             PublicMethodsAccess.SetCultureToUSEnglish();
 
           
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     this.BackgroundColor = PublicDataAccess.BackgroundColor;
                 }

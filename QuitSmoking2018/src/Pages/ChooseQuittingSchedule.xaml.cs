@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using QuitSmoking2018.Classes;
+using QuitSmoking2018.Models;
 using QuitSmoking2018.Resources.Lang.En;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -56,19 +57,19 @@ namespace QuitSmoking2018.Pages
 
                 if (toggledNormal.IsToggled)
                 {
-                    PublicDataAccess.mainProgram.ProgramType = 0;
+                    PublicDataAccess.mainProgram.ProgramType = (int)MainProgram.ProgramTypes.Days30;
                 }
                 else
                 {
                     if (toggledHard.IsToggled)
                     {
-                        PublicDataAccess.mainProgram.ProgramType = 1;
+                        PublicDataAccess.mainProgram.ProgramType = (int)MainProgram.ProgramTypes.Days20;
                     }
                     else
                     {
                         if (toggledExtreme.IsToggled)
                         {
-                            PublicDataAccess.mainProgram.ProgramType = 2;
+                            PublicDataAccess.mainProgram.ProgramType = (int)MainProgram.ProgramTypes.Days10;
                         }
                         else
                         {
@@ -100,7 +101,7 @@ namespace QuitSmoking2018.Pages
                                         return;
                                     }
 
-                                    PublicDataAccess.mainProgram.ProgramType = 3;
+                                    PublicDataAccess.mainProgram.ProgramType = (int)MainProgram.ProgramTypes.Custom;
 
                                     PublicDataAccess.mainProgram.ProgramTypeCustomDays = customDays;
                                 }

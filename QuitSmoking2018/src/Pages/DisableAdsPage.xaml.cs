@@ -17,7 +17,7 @@ namespace QuitSmoking2018.Pages
             InitializeComponent();
             PublicMethodsAccess.SetCultureToUSEnglish();
             BuildText();
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 BackgroundColor = PublicDataAccess.BackgroundColor;
             }

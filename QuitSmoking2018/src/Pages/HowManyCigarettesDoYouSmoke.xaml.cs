@@ -20,7 +20,7 @@ namespace QuitSmoking2018.Pages
 
                 BuildText();
 
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     this.numberOfCigPerDay.BackgroundColor = PublicDataAccess.BackgroundColor;
                     this.BackgroundColor = PublicDataAccess.BackgroundColor;

@@ -23,7 +23,7 @@ namespace QuitSmoking2018.Pages
 
                 adPage.AdUnitId = PublicAdsIds.Languages;
 
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     listLanguages.BackgroundColor = PublicDataAccess.BackgroundColor;
                     BackgroundColor = PublicDataAccess.BackgroundColor;

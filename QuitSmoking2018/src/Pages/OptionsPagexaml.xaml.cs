@@ -42,16 +42,16 @@ namespace QuitSmoking2018.Pages
 
                 switch (PublicDataAccess.mainProgram.NotificationType)
                 {
-                    case 0:
+                    case (int)NotificationTypeEnum.NoAlarm:
                         toggledNoAlarm.IsToggled = true;
                         break;
-                    case 1:
+                    case (int)NotificationTypeEnum.Clock:
                         toggledAlarmNotification.IsToggled = true;
 
                         toggledIsNotificationTypeVibration.IsToggled = PublicDataAccess.mainProgram.IsNotificationTypeVibration;
                         toggledIsNotificationTypeSound.IsToggled = PublicDataAccess.mainProgram.IsNotificationTypeSound;
                         break;
-                    case 2:
+                    case (int)NotificationTypeEnum.AlarmBox:
                         toggledAlarmBox.IsToggled = true;
 
                         switch (PublicDataAccess.mainProgram.AlarmSound)
@@ -317,7 +317,7 @@ namespace QuitSmoking2018.Pages
         {
             if (toggledAlarmNotification.IsToggled)
             {
-                PublicDataAccess.mainProgram.NotificationType = 1;
+                PublicDataAccess.mainProgram.NotificationType = (int)NotificationTypeEnum.Clock;
                 PublicDataAccess.mainProgram.IsNotificationTypeVibration = toggledIsNotificationTypeVibration.IsToggled;
                 PublicDataAccess.mainProgram.IsNotificationTypeSound = toggledIsNotificationTypeSound.IsToggled;
             }
@@ -326,7 +326,7 @@ namespace QuitSmoking2018.Pages
 
                 if (toggledAlarmBox.IsToggled)
                 {
-                    PublicDataAccess.mainProgram.NotificationType = 2;
+                    PublicDataAccess.mainProgram.NotificationType = (int)NotificationTypeEnum.AlarmBox;
                     PublicDataAccess.mainProgram.IsNotificationTypeBoxVibration = toggledIsAlarmBoxVibration.IsToggled;
 
                     if (defaultToggledSound.IsToggled)
@@ -348,7 +348,7 @@ namespace QuitSmoking2018.Pages
                 }
                 else
                 {
-                    PublicDataAccess.mainProgram.NotificationType = 0;
+                    PublicDataAccess.mainProgram.NotificationType = (int)NotificationTypeEnum.NoAlarm;
                 }
 
             }
