@@ -134,15 +134,14 @@ namespace QuitSmoking2018.Droid.Classes
                         }
 
 
-                        var updateCurrentHour = currentProgramHour;
-                        updateCurrentHour.IsFinished = true;
+                        currentProgramHour.IsFinished = true;
 
                         // The next alarm is already armed before either save, so it stays set even
                         // if a save throws.
                         await database.SaveMainProgramAsync(program);
                         await database.UpdateProgramHour(new List<ProgramHour>
                         {
-                            updateCurrentHour
+                            currentProgramHour
                         });
 
                         // The user is alerted only if the slot is less than 5 minutes late. E.g.
@@ -362,8 +361,7 @@ namespace QuitSmoking2018.Droid.Classes
             var sTime = new DateTime(1970, 1, 1, 00, 00, 00, DateTimeKind.Utc);
 
             // Local and Unspecified times are both treated as local here.
-            var test = time.ToUniversalTime();
-            var ts = test - sTime;
+            var ts = time.ToUniversalTime() - sTime;
             // Adding 0.5 before the cast rounds to the nearest millisecond for times after the
             // epoch.
             var JavaTime =

@@ -14,9 +14,7 @@ namespace QuitSmoking2018.Classes {
                     temp += char.GetNumericValue(input, i);
                 }
             }
-            int result;
-            result = Convert.ToInt32(temp);
-            return result;
+            return Convert.ToInt32(temp);
         }
         /// <summary>
         /// int.ToString already yields ASCII digits, so this only drops the sign: -42 becomes 42.
@@ -29,9 +27,7 @@ namespace QuitSmoking2018.Classes {
                     temp += char.GetNumericValue(input, i);
                 }
             }
-            int result;
-            result = Convert.ToInt32(temp);
-            return result;
+            return Convert.ToInt32(temp);
         }
         public static long ToEnglishNumber(this long input1) {
             var input = input1.ToString();
@@ -42,9 +38,7 @@ namespace QuitSmoking2018.Classes {
                 }
             }
 
-            long result;
-            result = Convert.ToInt64(temp);
-            return result;
+            return Convert.ToInt64(temp);
         }
         /// <summary>
         /// The round trip through invariant text drops fractions of a second: 10:15:30.750 becomes

@@ -273,10 +273,7 @@ namespace QuitSmoking2018.Data
 
                     List<DateTime> allDates = null;
                     int cigaretteCount = 0;
-                    int? iter = PublicDataAccess.mainProgram.SmokePerDay;
-                    bool? nextDay = PublicDataAccess.mainProgram.IsNextDay;
-                    int? type = PublicDataAccess.mainProgram.ProgramType;
-                    allDates = BuildProgramHours(PublicDataAccess.mainProgram.WakingUpFrom.Value, PublicDataAccess.mainProgram.WakingUpTo.Value, iter.Value, currentDate, i, nextDay.Value, type.Value, out cigaretteCount,
+                    allDates = BuildProgramHours(PublicDataAccess.mainProgram.WakingUpFrom.Value, PublicDataAccess.mainProgram.WakingUpTo.Value, PublicDataAccess.mainProgram.SmokePerDay, currentDate, i, PublicDataAccess.mainProgram.IsNextDay, PublicDataAccess.mainProgram.ProgramType, out cigaretteCount,
                         totalDays, PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette);
 
                     string cur = "";
@@ -298,8 +295,8 @@ namespace QuitSmoking2018.Data
                         DayNumber = i,
                         Text = (!PublicDataAccess.IsRightToLeft ? SystemStrings.Database_Day + " : " : "" + String.Format(" {0} : ", SystemStrings.Database_Day)) + i.ToString(),
                         Description = cur,
-                        Text2 = (int)cigaretteCount + (!PublicDataAccess.IsRightToLeft ? String.Format(" {0}", SystemStrings.Database_Ciggertes) : String.Format(" {0}", SystemStrings.Database_Ciggertes)),
-                        TotalCigarettes = (int)cigaretteCount
+                        Text2 = cigaretteCount + (!PublicDataAccess.IsRightToLeft ? String.Format(" {0}", SystemStrings.Database_Ciggertes) : String.Format(" {0}", SystemStrings.Database_Ciggertes)),
+                        TotalCigarettes = cigaretteCount
                     });
                     int kk = 1;
                     string lanCodeForHour = lanCode;
@@ -323,7 +320,7 @@ namespace QuitSmoking2018.Data
                             CigaretteNumberText = !PublicDataAccess.IsRightToLeft ? SystemStrings.ViewDayDetails_CigaretteNumberText : SystemStrings.ViewDayDetails_CigaretteNumberText,
                             TimeText = !PublicDataAccess.IsRightToLeft ? SystemStrings.ViewDayDetails_TimeText : SystemStrings.ViewDayDetails_TimeText,
                             IsSmokedText = !PublicDataAccess.IsRightToLeft ? SystemStrings.ViewDayDetails_IsSmoked : SystemStrings.ViewDayDetails_IsSmoked,
-                            NumberWithinDayTwoCigg = PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette ? String.Empty : (@kk.ToString() + ((@kk + 1) <= cigaretteCount ? "," + ((@kk + 1)).ToString() : String.Empty)),
+                            NumberWithinDayTwoCigg = PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette ? String.Empty : (kk.ToString() + ((kk + 1) <= cigaretteCount ? "," + ((kk + 1)).ToString() : String.Empty)),
                             IsAlarmRingSmokeOneCigarette = PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette
                         });
                         kk++;
@@ -345,131 +342,128 @@ namespace QuitSmoking2018.Data
         {
             try
             {
-                ProgramDay prday = new ProgramDay();
-                prday.DayNumber = dayCount;
-
                 if (programType == (int)MainProgram.ProgramTypes.Days30)
                 {
                     switch (dayCount)
                     {
                         case 1:
-                            double res1 = System.Math.Floor((double)(smokeperday * 0.03));
+                            double res1 = System.Math.Floor(smokeperday * 0.03);
                             smokeperday = smokeperday - System.Convert.ToInt32(res1);
                             break;
                         case 2:
-                            double res2 = System.Math.Floor((double)(smokeperday * 0.05));
+                            double res2 = System.Math.Floor(smokeperday * 0.05);
                             smokeperday = smokeperday - System.Convert.ToInt32(res2);
                             break;
                         case 3:
-                            double res3 = System.Math.Floor((double)(smokeperday * 0.10));
+                            double res3 = System.Math.Floor(smokeperday * 0.10);
                             smokeperday = smokeperday - System.Convert.ToInt32(res3);
                             break;
                         case 4:
-                            double res4 = System.Math.Floor((double)(smokeperday * 0.17));
+                            double res4 = System.Math.Floor(smokeperday * 0.17);
                             smokeperday = smokeperday - System.Convert.ToInt32(res4);
                             break;
                         case 5:
-                            double res5 = System.Math.Floor((double)(smokeperday * 0.22));
+                            double res5 = System.Math.Floor(smokeperday * 0.22);
                             smokeperday = smokeperday - System.Convert.ToInt32(res5);
                             break;
                         case 6:
-                            double res6 = System.Math.Floor((double)(smokeperday * 0.27));
+                            double res6 = System.Math.Floor(smokeperday * 0.27);
                             smokeperday = smokeperday - System.Convert.ToInt32(res6);
                             break;
                         case 7:
-                            double res7 = System.Math.Floor((double)(smokeperday * 0.30));
+                            double res7 = System.Math.Floor(smokeperday * 0.30);
                             smokeperday = smokeperday - System.Convert.ToInt32(res7);
                             break;
                         case 8:
-                            double res8 = System.Math.Floor((double)(smokeperday * 0.32));
+                            double res8 = System.Math.Floor(smokeperday * 0.32);
                             smokeperday = smokeperday - System.Convert.ToInt32(res8);
                             break;
                         case 9:
-                            double res9 = System.Math.Floor((double)(smokeperday * 0.35));
+                            double res9 = System.Math.Floor(smokeperday * 0.35);
                             smokeperday = smokeperday - System.Convert.ToInt32(res9);
                             break;
                         case 10:
-                            double res10 = System.Math.Floor((double)(smokeperday * 0.37));
+                            double res10 = System.Math.Floor(smokeperday * 0.37);
                             smokeperday = smokeperday - System.Convert.ToInt32(res10);
                             break;
                         case 11:
-                            double res11 = System.Math.Floor((double)(smokeperday * 0.39));
+                            double res11 = System.Math.Floor(smokeperday * 0.39);
                             smokeperday = smokeperday - System.Convert.ToInt32(res11);
                             break;
                         case 12:
-                            double res12 = System.Math.Floor((double)(smokeperday * 0.42));
+                            double res12 = System.Math.Floor(smokeperday * 0.42);
                             smokeperday = smokeperday - System.Convert.ToInt32(res12);
                             break;
                         case 13:
-                            double res13 = System.Math.Floor((double)(smokeperday * 0.45));
+                            double res13 = System.Math.Floor(smokeperday * 0.45);
                             smokeperday = smokeperday - System.Convert.ToInt32(res13);
                             break;
                         case 14:
-                            double res14 = System.Math.Floor((double)(smokeperday * 0.47));
+                            double res14 = System.Math.Floor(smokeperday * 0.47);
                             smokeperday = smokeperday - System.Convert.ToInt32(res14);
                             break;
                         case 15:
-                            double res15 = System.Math.Floor((double)(smokeperday * 0.50));
+                            double res15 = System.Math.Floor(smokeperday * 0.50);
                             smokeperday = smokeperday - System.Convert.ToInt32(res15);
                             break;
                         case 16:
-                            double res16 = System.Math.Floor((double)(smokeperday * 0.53));
+                            double res16 = System.Math.Floor(smokeperday * 0.53);
                             smokeperday = smokeperday - System.Convert.ToInt32(res16);
                             break;
                         case 17:
-                            double res17 = System.Math.Floor((double)(smokeperday * 0.62));
+                            double res17 = System.Math.Floor(smokeperday * 0.62);
                             smokeperday = smokeperday - System.Convert.ToInt32(res17);
                             break;
                         case 18:
-                            double res18 = System.Math.Floor((double)(smokeperday * 0.66));
+                            double res18 = System.Math.Floor(smokeperday * 0.66);
                             smokeperday = smokeperday - System.Convert.ToInt32(res18);
                             break;
                         case 19:
-                            double res19 = System.Math.Floor((double)(smokeperday * 0.68));
+                            double res19 = System.Math.Floor(smokeperday * 0.68);
                             smokeperday = smokeperday - System.Convert.ToInt32(res19);
                             break;
                         case 20:
-                            double res20 = System.Math.Floor((double)(smokeperday * 0.70));
+                            double res20 = System.Math.Floor(smokeperday * 0.70);
                             smokeperday = smokeperday - System.Convert.ToInt32(res20);
                             break;
                         case 21:
-                            double res21 = System.Math.Floor((double)(smokeperday * 0.74));
+                            double res21 = System.Math.Floor(smokeperday * 0.74);
                             smokeperday = smokeperday - System.Convert.ToInt32(res21);
                             break;
                         case 22:
-                            double res22 = System.Math.Floor((double)(smokeperday * 0.77));
+                            double res22 = System.Math.Floor(smokeperday * 0.77);
                             smokeperday = smokeperday - System.Convert.ToInt32(res22);
                             break;
                         case 23:
-                            double res23 = System.Math.Floor((double)(smokeperday * 0.81));
+                            double res23 = System.Math.Floor(smokeperday * 0.81);
                             smokeperday = smokeperday - System.Convert.ToInt32(res23);
                             break;
                         case 24:
-                            double res24 = System.Math.Floor((double)(smokeperday * 0.85));
+                            double res24 = System.Math.Floor(smokeperday * 0.85);
                             smokeperday = smokeperday - System.Convert.ToInt32(res24);
                             break;
                         case 25:
-                            double res25 = System.Math.Floor((double)(smokeperday * 0.86));
+                            double res25 = System.Math.Floor(smokeperday * 0.86);
                             smokeperday = smokeperday - System.Convert.ToInt32(res25);
                             break;
                         case 26:
-                            double res26 = System.Math.Floor((double)(smokeperday * 0.90));
+                            double res26 = System.Math.Floor(smokeperday * 0.90);
                             smokeperday = smokeperday - System.Convert.ToInt32(res26);
                             break;
                         case 27:
-                            double res27 = System.Math.Floor((double)(smokeperday * 0.92));
+                            double res27 = System.Math.Floor(smokeperday * 0.92);
                             smokeperday = smokeperday - System.Convert.ToInt32(res27);
                             break;
                         case 28:
-                            double res28 = System.Math.Floor((double)(smokeperday * 0.94));
+                            double res28 = System.Math.Floor(smokeperday * 0.94);
                             smokeperday = smokeperday - System.Convert.ToInt32(res28);
                             break;
                         case 29:
-                            double res29 = System.Math.Floor((double)(smokeperday * 0.96));
+                            double res29 = System.Math.Floor(smokeperday * 0.96);
                             smokeperday = smokeperday - System.Convert.ToInt32(res29);
                             break;
                         case 30:
-                            double res30 = System.Math.Floor((double)(smokeperday * 0.99));
+                            double res30 = System.Math.Floor(smokeperday * 0.99);
                             smokeperday = smokeperday - System.Convert.ToInt32(res30);
                             break;
                         default:
@@ -481,83 +475,83 @@ namespace QuitSmoking2018.Data
                     switch (dayCount)
                     {
                         case 1:
-                            double res1 = System.Math.Floor((double)(smokeperday * 0.05));
+                            double res1 = System.Math.Floor(smokeperday * 0.05);
                             smokeperday = smokeperday - System.Convert.ToInt32(res1);
                             break;
                         case 2:
-                            double res2 = System.Math.Floor((double)(smokeperday * 0.10));
+                            double res2 = System.Math.Floor(smokeperday * 0.10);
                             smokeperday = smokeperday - System.Convert.ToInt32(res2);
                             break;
                         case 3:
-                            double res3 = System.Math.Floor((double)(smokeperday * 0.15));
+                            double res3 = System.Math.Floor(smokeperday * 0.15);
                             smokeperday = smokeperday - System.Convert.ToInt32(res3);
                             break;
                         case 4:
-                            double res4 = System.Math.Floor((double)(smokeperday * 0.20));
+                            double res4 = System.Math.Floor(smokeperday * 0.20);
                             smokeperday = smokeperday - System.Convert.ToInt32(res4);
                             break;
                         case 5:
-                            double res5 = System.Math.Floor((double)(smokeperday * 0.25));
+                            double res5 = System.Math.Floor(smokeperday * 0.25);
                             smokeperday = smokeperday - System.Convert.ToInt32(res5);
                             break;
                         case 6:
-                            double res6 = System.Math.Floor((double)(smokeperday * 0.30));
+                            double res6 = System.Math.Floor(smokeperday * 0.30);
                             smokeperday = smokeperday - System.Convert.ToInt32(res6);
                             break;
                         case 7:
-                            double res7 = System.Math.Floor((double)(smokeperday * 0.35));
+                            double res7 = System.Math.Floor(smokeperday * 0.35);
                             smokeperday = smokeperday - System.Convert.ToInt32(res7);
                             break;
                         case 8:
-                            double res8 = System.Math.Floor((double)(smokeperday * 0.40));
+                            double res8 = System.Math.Floor(smokeperday * 0.40);
                             smokeperday = smokeperday - System.Convert.ToInt32(res8);
                             break;
                         case 9:
-                            double res9 = System.Math.Floor((double)(smokeperday * 0.45));
+                            double res9 = System.Math.Floor(smokeperday * 0.45);
                             smokeperday = smokeperday - System.Convert.ToInt32(res9);
                             break;
                         case 10:
-                            double res10 = System.Math.Floor((double)(smokeperday * 0.50));
+                            double res10 = System.Math.Floor(smokeperday * 0.50);
                             smokeperday = smokeperday - System.Convert.ToInt32(res10);
                             break;
                         case 11:
-                            double res11 = System.Math.Floor((double)(smokeperday * 0.55));
+                            double res11 = System.Math.Floor(smokeperday * 0.55);
                             smokeperday = smokeperday - System.Convert.ToInt32(res11);
                             break;
                         case 12:
-                            double res12 = System.Math.Floor((double)(smokeperday * 0.60));
+                            double res12 = System.Math.Floor(smokeperday * 0.60);
                             smokeperday = smokeperday - System.Convert.ToInt32(res12);
                             break;
                         case 13:
-                            double res13 = System.Math.Floor((double)(smokeperday * 0.65));
+                            double res13 = System.Math.Floor(smokeperday * 0.65);
                             smokeperday = smokeperday - System.Convert.ToInt32(res13);
                             break;
                         case 14:
-                            double res14 = System.Math.Floor((double)(smokeperday * 0.70));
+                            double res14 = System.Math.Floor(smokeperday * 0.70);
                             smokeperday = smokeperday - System.Convert.ToInt32(res14);
                             break;
                         case 15:
-                            double res15 = System.Math.Floor((double)(smokeperday * 0.75));
+                            double res15 = System.Math.Floor(smokeperday * 0.75);
                             smokeperday = smokeperday - System.Convert.ToInt32(res15);
                             break;
                         case 16:
-                            double res16 = System.Math.Floor((double)(smokeperday * 0.80));
+                            double res16 = System.Math.Floor(smokeperday * 0.80);
                             smokeperday = smokeperday - System.Convert.ToInt32(res16);
                             break;
                         case 17:
-                            double res17 = System.Math.Floor((double)(smokeperday * 0.85));
+                            double res17 = System.Math.Floor(smokeperday * 0.85);
                             smokeperday = smokeperday - System.Convert.ToInt32(res17);
                             break;
                         case 18:
-                            double res18 = System.Math.Floor((double)(smokeperday * 0.90));
+                            double res18 = System.Math.Floor(smokeperday * 0.90);
                             smokeperday = smokeperday - System.Convert.ToInt32(res18);
                             break;
                         case 19:
-                            double res19 = System.Math.Floor((double)(smokeperday * 0.95));
+                            double res19 = System.Math.Floor(smokeperday * 0.95);
                             smokeperday = smokeperday - System.Convert.ToInt32(res19);
                             break;
                         case 20:
-                            double res20 = System.Math.Floor((double)(smokeperday * 0.99));
+                            double res20 = System.Math.Floor(smokeperday * 0.99);
                             smokeperday = smokeperday - System.Convert.ToInt32(res20);
                             break;
                         default:
@@ -569,43 +563,43 @@ namespace QuitSmoking2018.Data
                     switch (dayCount)
                     {
                         case 1:
-                            double res1 = System.Math.Floor((double)(smokeperday * 0.10));
+                            double res1 = System.Math.Floor(smokeperday * 0.10);
                             smokeperday = smokeperday - System.Convert.ToInt32(res1);
                             break;
                         case 2:
-                            double res2 = System.Math.Floor((double)(smokeperday * 0.20));
+                            double res2 = System.Math.Floor(smokeperday * 0.20);
                             smokeperday = smokeperday - System.Convert.ToInt32(res2);
                             break;
                         case 3:
-                            double res3 = System.Math.Floor((double)(smokeperday * 0.30));
+                            double res3 = System.Math.Floor(smokeperday * 0.30);
                             smokeperday = smokeperday - System.Convert.ToInt32(res3);
                             break;
                         case 4:
-                            double res4 = System.Math.Floor((double)(smokeperday * 0.40));
+                            double res4 = System.Math.Floor(smokeperday * 0.40);
                             smokeperday = smokeperday - System.Convert.ToInt32(res4);
                             break;
                         case 5:
-                            double res5 = System.Math.Floor((double)(smokeperday * 0.50));
+                            double res5 = System.Math.Floor(smokeperday * 0.50);
                             smokeperday = smokeperday - System.Convert.ToInt32(res5);
                             break;
                         case 6:
-                            double res6 = System.Math.Floor((double)(smokeperday * 0.60));
+                            double res6 = System.Math.Floor(smokeperday * 0.60);
                             smokeperday = smokeperday - System.Convert.ToInt32(res6);
                             break;
                         case 7:
-                            double res7 = System.Math.Floor((double)(smokeperday * 0.70));
+                            double res7 = System.Math.Floor(smokeperday * 0.70);
                             smokeperday = smokeperday - System.Convert.ToInt32(res7);
                             break;
                         case 8:
-                            double res8 = System.Math.Floor((double)(smokeperday * 0.80));
+                            double res8 = System.Math.Floor(smokeperday * 0.80);
                             smokeperday = smokeperday - System.Convert.ToInt32(res8);
                             break;
                         case 9:
-                            double res9 = System.Math.Floor((double)(smokeperday * 0.90));
+                            double res9 = System.Math.Floor(smokeperday * 0.90);
                             smokeperday = smokeperday - System.Convert.ToInt32(res9);
                             break;
                         case 10:
-                            double res10 = System.Math.Floor((double)(smokeperday * 0.99));
+                            double res10 = System.Math.Floor(smokeperday * 0.99);
                             smokeperday = smokeperday - System.Convert.ToInt32(res10);
                             break;
                         default:
@@ -614,9 +608,9 @@ namespace QuitSmoking2018.Data
                 }
                 else
                 {
-                    decimal div = (decimal)smokeperday / (decimal)totalDays;
-                    decimal newRes = (decimal)dayCount * div;
-                    decimal rem = Math.Ceiling((decimal)smokeperday - newRes);
+                    decimal div = (decimal)smokeperday / totalDays;
+                    decimal newRes = dayCount * div;
+                    decimal rem = Math.Ceiling(smokeperday - newRes);
                     if (rem <= 0)
                         rem = 1;
                     else if (rem == smokeperday)
@@ -644,7 +638,7 @@ namespace QuitSmoking2018.Data
 
                 var totalHours = results.TotalHours;
 
-                double divvv = totalHours / (double)smokeperday;
+                double divvv = totalHours / smokeperday;
 
                 if (!isOneCigAtATime)
                     divvv = (totalHours) / System.Math.Ceiling(smokeperday / 2.0);

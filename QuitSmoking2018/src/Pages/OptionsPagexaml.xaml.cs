@@ -396,7 +396,7 @@ namespace QuitSmoking2018.Pages
 
                     List<MainProgram> mainProgram = await App.Database.GetMainProgramsAsync();
 
-                    if (mainProgram != null && mainProgram is List<MainProgram> && mainProgram.Count() > 0)
+                    if (mainProgram != null && mainProgram.Count() > 0)
                     {
                         PublicDataAccess.mainProgram = mainProgram[0];
 
