@@ -34,8 +34,8 @@ namespace QuitSmoking2018.Droid
 
             adView.LayoutParameters = layoutPara;
 
-            AdRequest requestbuilder = new AdRequest.Builder().Build();
-            adView.LoadAd(requestbuilder);
+            AdRequest adRequest = new AdRequest.Builder().Build();
+            adView.LoadAd(adRequest);
 
             return adView;
         }

@@ -23,11 +23,11 @@ namespace QuitSmoking2018.Droid
             {
                 // Keeps the broadcast alive over the await until the alarm is armed.
                 var pendingResult = GoAsync();
-                var fileHelperr = new FileHelper();
+                var fileHelper = new FileHelper();
 
-                var databaser = new Data.Database(fileHelperr.GetLocalFilePath("QuitSQLite.db3"));
+                var database = new Data.Database(fileHelper.GetLocalFilePath("QuitSQLite.db3"));
 
-                List<ProgramHour> programHourList = await databaser.GetProgramHourListStatic();
+                List<ProgramHour> programHourList = await database.GetProgramHourListStatic();
                 DateTime currentDate = DateTime.Now;
 
                 // Only the first entry in AlarmOrder whose ReminderDate is still ahead gets armed.

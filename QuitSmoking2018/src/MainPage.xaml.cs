@@ -165,10 +165,10 @@ namespace QuitSmoking2018
             {
                 base.OnAppearing();
 
-                PublicMethodsAccess.MainPageStarter(out string s, out string x);
+                PublicMethodsAccess.MainPageStarter(out string scheduleText, out string alarmText);
 
-                quttingSchText.Text = s;
-                alarmStatus.Text = x;
+                quttingSchText.Text = scheduleText;
+                alarmStatus.Text = alarmText;
 
                 BuildText();
 
@@ -239,15 +239,15 @@ namespace QuitSmoking2018
 
         private async void TotalSmokedMethod()
         {
-            var x = await App.Database.GetTotalSmoked();
+            var totalSmoked = await App.Database.GetTotalSmoked();
 
             if (!PublicDataAccess.IsRightToLeft)
             {
-                TotalSmokedCig = string.Format(SystemStrings.MainPage_TotalSmokedCigg, x.ToString());
+                TotalSmokedCig = string.Format(SystemStrings.MainPage_TotalSmokedCigg, totalSmoked.ToString());
             }
             else
             {
-                TotalSmokedCig = "  " + string.Format(SystemStrings.MainPage_TotalSmokedCigg, x.ToString());
+                TotalSmokedCig = "  " + string.Format(SystemStrings.MainPage_TotalSmokedCigg, totalSmoked.ToString());
             }
 
             totalSmokedCig.Text = TotalSmokedCig;

@@ -417,8 +417,8 @@ namespace QuitSmoking2018.Droid.Classes
             v.Vibrate(800);
             var database = new Database(new FileHelper().GetLocalFilePath("QuitSQLite.db3"));
             var lanCode = "en-US";
-            var x = "";
-            var z = "";
+            var cigaretteNotificationText = "";
+            var alarmCigaretteTimeNow = "";
             var languageList = database.GetLanguageModelList();
             // Result blocks the calling thread until the query completes.
             if (languageList.Result != null)
@@ -433,14 +433,14 @@ namespace QuitSmoking2018.Droid.Classes
             if (PublicDataAccess.IsRightToLeft == false)
             {
                 SystemStrings.Culture = new System.Globalization.CultureInfo(lanCode);
-                x = SystemStrings.Alarm_CigaretteNotification;
-                z = SystemStrings.Alarm_CigaretteTimeNow;
+                cigaretteNotificationText = SystemStrings.Alarm_CigaretteNotification;
+                alarmCigaretteTimeNow = SystemStrings.Alarm_CigaretteTimeNow;
             }
             else
             {
                 SystemStrings.Culture = new System.Globalization.CultureInfo(lanCode);
-                x = SystemStrings.Alarm_CigaretteNotification;
-                z = SystemStrings.Alarm_CigaretteTimeNow;
+                cigaretteNotificationText = SystemStrings.Alarm_CigaretteNotification;
+                alarmCigaretteTimeNow = SystemStrings.Alarm_CigaretteTimeNow;
             }
 
             var uri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
@@ -455,14 +455,14 @@ namespace QuitSmoking2018.Droid.Classes
                 var notification =
                     new Notification(
                         Resource.Drawable.icon,
-                        x)
+                        cigaretteNotificationText)
                     {
                         Flags = NotificationFlags.AutoCancel,
                         Sound = uri
                     };
                 notification.SetLatestEventInfo(context,
-                    x,
-                    z,
+                    cigaretteNotificationText,
+                    alarmCigaretteTimeNow,
                     PendingIntent.GetActivity(context, 0, viewResultsIntent, 0));
                 nm.Notify(1, notification);
 #pragma warning restore CS0618 // Type or member is obsolete

@@ -298,7 +298,7 @@ namespace QuitSmoking2018.Data
                         Text2 = cigaretteCount + (!PublicDataAccess.IsRightToLeft ? String.Format(" {0}", SystemStrings.Database_Ciggertes) : String.Format(" {0}", SystemStrings.Database_Ciggertes)),
                         TotalCigarettes = cigaretteCount
                     });
-                    int kk = 1;
+                    int numberWithinDay = 1;
                     string lanCodeForHour = lanCode;
                     if (lanCode.ToLower().Contains("ar-sa".ToLower()) || lanCode.ToLower().Contains("ar-jo".ToLower()))
                     {
@@ -313,19 +313,19 @@ namespace QuitSmoking2018.Data
                             IsChecked = false,
                             ProgramDayId = i,
                             Hour = item.ToString("hh:mm tt", new CultureInfo(lanCodeForHour)),
-                            NumberWithinDay = kk,
+                            NumberWithinDay = numberWithinDay,
                             UniqueAlarmId = Guid.NewGuid().ToString().Replace("-", "") + "A" + currentNumberDay,
                             AlarmOrder = currentNumberDay,
                             IsFinished = false,
                             CigaretteNumberText = !PublicDataAccess.IsRightToLeft ? SystemStrings.ViewDayDetails_CigaretteNumberText : SystemStrings.ViewDayDetails_CigaretteNumberText,
                             TimeText = !PublicDataAccess.IsRightToLeft ? SystemStrings.ViewDayDetails_TimeText : SystemStrings.ViewDayDetails_TimeText,
                             IsSmokedText = !PublicDataAccess.IsRightToLeft ? SystemStrings.ViewDayDetails_IsSmoked : SystemStrings.ViewDayDetails_IsSmoked,
-                            NumberWithinDayTwoCigg = PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette ? String.Empty : (kk.ToString() + ((kk + 1) <= cigaretteCount ? "," + ((kk + 1)).ToString() : String.Empty)),
+                            NumberWithinDayTwoCigg = PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette ? String.Empty : (numberWithinDay.ToString() + ((numberWithinDay + 1) <= cigaretteCount ? "," + ((numberWithinDay + 1)).ToString() : String.Empty)),
                             IsAlarmRingSmokeOneCigarette = PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette
                         });
-                        kk++;
+                        numberWithinDay++;
                         if (!PublicDataAccess.mainProgram.IsAlarmRingSmokeOneCigarette)
-                            kk++;
+                            numberWithinDay++;
                     }
                 }
 
@@ -638,15 +638,15 @@ namespace QuitSmoking2018.Data
 
                 var totalHours = results.TotalHours;
 
-                double divvv = totalHours / smokeperday;
+                double hoursBetweenAlarms = totalHours / smokeperday;
 
                 if (!isOneCigAtATime)
-                    divvv = (totalHours) / System.Math.Ceiling(smokeperday / 2.0);
+                    hoursBetweenAlarms = (totalHours) / System.Math.Ceiling(smokeperday / 2.0);
 
                 List<DateTime> allDates = new List<DateTime>();
                 for (int i = 1; i <= (isOneCigAtATime ? smokeperday : System.Math.Ceiling(smokeperday / 2.0)); i++)
                 {
-                    double minutesToSend = divvv * i * 60;
+                    double minutesToSend = hoursBetweenAlarms * i * 60;
                     allDates.Add(start.AddMinutes(minutesToSend));
                 }
 
